@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public abstract class ASActionObjectServer : MonoBehaviour 
+{
+	public abstract PackedSprite ServedSprite { get; }
+	public abstract Transform ServedTransform { get; }
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class BricksPrefab
+{
+	public BricksBrick			prefab;
+	public BricksBrick.EBrickTypes	tpe = BricksBrick.EBrickTypes.ANY;
+}
