@@ -22,6 +22,7 @@ namespace UnityEngine
 
 		public static float timeScale = 1f;
 		public static float deltaTime { get { return s_DeltaTime * timeScale; } }
+		public static float unscaledDeltaTime { get { return s_DeltaTime; } }
 		public static float time { get { return s_Time; } }
 		public static float realtimeSinceStartup { get { return s_RealTime; } }
 		public static int frameCount { get { return s_FrameCount; } }

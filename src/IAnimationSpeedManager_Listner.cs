@@ -1,0 +1,4 @@
+public interface IAnimationSpeedManager_Listner
+{
+	void OnAnimSpeedChanged();
+}

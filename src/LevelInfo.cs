@@ -1,0 +1,11 @@
+public class LevelInfo
+{
+	public int m_LevelId;
+	public int m_RuneToWinIdx = -1;
+	public bool m_IsWon = false;
+
+	public bool IsWon()
+	{
+		return m_IsWon;
+	}
+}
