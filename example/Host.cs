@@ -46,7 +46,7 @@ public static class Host
 		List<GameObject> res = new List<GameObject>();
 		foreach (GameObject go in Engine.SceneObjects())
 		{
-			if (!go.activeInHierarchy)
+			if (!UIPanelBase.IsOnScreen(go))
 				continue;
 			Renderer r = go.renderer;
 			SpriteText t = go.GetComponent<SpriteText>();

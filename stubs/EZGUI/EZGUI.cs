@@ -54,7 +54,7 @@ public class UIButton : MonoBehaviour
 
 	public virtual bool Tap()
 	{
-		if (!controlIsEnabled || !enabled || !gameObject.activeInHierarchy) return false;
+		if (!controlIsEnabled || !enabled || !UIPanelBase.IsOnScreen(gameObject)) return false;
 		Invoke(scriptWithMethodToInvoke, methodToInvoke);
 		return true;
 	}
@@ -84,7 +84,7 @@ public class UIStateToggleBtn : UIButton
 	}
 	public override bool Tap()
 	{
-		if (!controlIsEnabled || !enabled || !gameObject.activeInHierarchy) return false;
+		if (!controlIsEnabled || !enabled || !UIPanelBase.IsOnScreen(gameObject)) return false;
 		m_State = (m_State + 1) % states.Length;
 		Invoke(scriptWithMethodToInvoke, methodToInvoke);
 		return true;
@@ -102,20 +102,36 @@ public class UIPanelManager : MonoBehaviour
 	}
 }
 
-// a panel shows itself and its children when brought in, hides them when dismissed
+// a panel shows itself and its children when brought in (activating its object), hides them when dismissed
 public abstract class UIPanelBase : MonoBehaviour
 {
+	public bool m_Shown = true;
 	public float m_TransitionTime = 0.5f;
 	float m_TransitionEnd = -1f;
 
 	public bool IsTransitioning { get { return Time.realtimeSinceStartup < m_TransitionEnd; } }
+	public bool IsShown { get { return m_Shown && gameObject.activeInHierarchy; } }
 
 	public virtual void BringIn() { StartTransition(UIPanelManager.SHOW_MODE.BringInForward); }
 	public virtual void Dismiss() { StartTransition(UIPanelManager.SHOW_MODE.DismissForward); }
 	public virtual void StartTransition(UIPanelManager.SHOW_MODE mode)
 	{
 		m_TransitionEnd = Time.realtimeSinceStartup + m_TransitionTime;
-		gameObject.SetActive(mode == UIPanelManager.SHOW_MODE.BringInForward || mode == UIPanelManager.SHOW_MODE.BringInBack);
+		m_Shown = mode == UIPanelManager.SHOW_MODE.BringInForward || mode == UIPanelManager.SHOW_MODE.BringInBack;
+		if (m_Shown)
+			gameObject.SetActive(true);
+	}
+
+	// false when this object or a parent is a dismissed panel
+	public static bool IsOnScreen(GameObject go)
+	{
+		for (Transform t = go.transform; t != null; t = t.parent)
+		{
+			UIPanelBase p = t.GetComponent<UIPanelBase>();
+			if (p != null && !p.m_Shown)
+				return false;
+		}
+		return go.activeInHierarchy;
 	}
 }
 
