@@ -17,6 +17,9 @@ public static class Host
 		s_Registered = true;
 		Application.RegisterScene("MainMenu", () => Debug.Log("Scene MainMenu"));
 		Application.RegisterScene("Shop", () => Debug.Log("Scene Shop"));
+		Resources.Register("GameSaveManager", Build.Prefab("GameSaveManager", go => go.AddComponent<GameSaveManager>()));
+		Resources.Register("GameSoundManager", Build.Prefab("GameSoundManager", go => go.AddComponent<GameSoundManager>()));
+		MapScenes.Register();
 	}
 
 	// the services a scene of the game holds
@@ -115,7 +118,7 @@ public static class Host
 			case "tap":
 				int n = 1;
 				string name = string.Join(" ", parts, 1, parts.Length - 1);
-				if (parts.Length > 2 && int.TryParse(parts[parts.Length - 1], out n))
+				if (parts.Length > 2 && int.TryParse(parts[parts.Length - 1], out n) && Find(name) == null)
 					name = string.Join(" ", parts, 1, parts.Length - 2);
 				else
 					n = 1;

@@ -47,31 +47,31 @@ public class CampaignManager : MonoBehaviour
 
 	private void CreateLevels()
 	{
-		AddLevel(900, 0, "Modes/mode_one_puzzle_2x2", 0, 0, 5, -1);
-		AddLevel(901, 0, "Modes/mode_one_puzzle_2x2", 0, 0, 5, -1);
-		AddLevel(1001, 0, "Modes/mode_one_puzzle", 0, 0, 10, 0);
-		AddLevel(1002, 0, "Modes/mode_multiple_puzzles", 1001, 5, 15, 1);
-		AddLevel(1003, 0, "Modes/mode_purcheasable_restarts", 1002, 5, 15, 2);
-		AddLevel(1004, 0, "Modes/mode_multiple_puzzles_generated", 1003, 10, 20, -1);
-		AddLevel(1005, 0, "Modes/mode_multiple_random_puzzles", 1001, 0, 0, -1);
-		AddLevel(2001, 1, "Modes/mode_one_puzzle_2x2", 0, 10, 20, -1);
-		AddLevel(2002, 1, "Modes/mode_one_puzzle", 2001, 10, 2, -1).m_IsEnergyAwardCrystals = true;
+		AddLevel(900, 0, "Modes/mode_one_puzzle_2x2", 0, 0, 5, 0);
+		AddLevel(901, 0, "Modes/mode_one_puzzle_2x2", 0, 0, 5, 0);
+		AddLevel(1001, 0, "Modes/mode_one_puzzle", 0, 0, 10, 1);
+		AddLevel(1002, 0, "Modes/mode_multiple_puzzles", 1001, 5, 15, 2);
+		AddLevel(1003, 0, "Modes/mode_purcheasable_restarts", 1002, 5, 15, 3);
+		AddLevel(1004, 0, "Modes/mode_multiple_puzzles_generated", 1003, 10, 20, 0);
+		AddLevel(1005, 0, "Modes/mode_multiple_random_puzzles", 1001, 0, 0, 0);
+		AddLevel(2001, 1, "Modes/mode_one_puzzle_2x2", 0, 10, 20, 0);
+		AddLevel(2002, 1, "Modes/mode_one_puzzle", 2001, 10, 2, 0).m_IsEnergyAwardCrystals = true;
 
-		CampaignLvl challenge = AddLevel(1006, c_LibraryRoomIdx, "Modes/mode_challenge", 0, 0, 0, -1);
+		CampaignLvl challenge = AddLevel(1006, c_LibraryRoomIdx, "Modes/mode_challenge", 0, 0, 0, 0);
 		challenge.m_IsChallenge = true;
 		challenge.m_ChallengeRewards = new CampaignLvl.ChallengeReward[] {
 			new CampaignLvl.ChallengeReward { num_puzzles = 3, reward = 20 },
 			new CampaignLvl.ChallengeReward { num_puzzles = 6, reward = 50 },
 			new CampaignLvl.ChallengeReward { num_puzzles = 10, reward = 3, is_reward_in_crystals = true },
 		};
-		CampaignLvl catch_star = AddLevel(98001, c_LibraryRoomIdx, "Modes/mode_minigame_catch_star", 0, 0, 0, -1);
+		CampaignLvl catch_star = AddLevel(98001, c_LibraryRoomIdx, "Modes/mode_minigame_catch_star", 0, 0, 0, 0);
 		catch_star.m_UnlockCost = 10;
 		catch_star.m_IsUnlocked = false;
-		CampaignLvl hero = AddLevel(98002, c_LibraryRoomIdx, "Modes/mode_minigame_hero", 0, 0, 0, -1);
+		CampaignLvl hero = AddLevel(98002, c_LibraryRoomIdx, "Modes/mode_minigame_hero", 0, 0, 0, 0);
 		hero.m_UnlockCost = 100;
 		hero.m_UnlockType = CampaignLvl.EUnlockType.UnlockForMana;
 		hero.m_IsUnlocked = false;
-		CampaignLvl mach3 = AddLevel(98003, c_LibraryRoomIdx, "Modes/mode_minigame_mach3", 0, 0, 0, -1);
+		CampaignLvl mach3 = AddLevel(98003, c_LibraryRoomIdx, "Modes/mode_minigame_mach3", 0, 0, 0, 0);
 		mach3.m_UnlockCost = 15;
 		mach3.m_IsUnlocked = false;
 	}

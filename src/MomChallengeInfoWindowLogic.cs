@@ -47,10 +47,10 @@ public class MomChallengeInfoWindowLogic : MonoBehaviour, ConfirmationPopUpListn
 
 		if (m_SettingsPanelShowSound)
 		{
-			GameSoundManager.GetPointer().PlaySound2DOnce(m_SettingsPanelShowSound, GameSoundManager.EGameSoundPriority.Priority_VerySmall);
+			GameSoundManager.GetPointer().PlaySound2DOnce(m_SettingsPanelShowSound, 1, false, false);
 		}
 		
-		MomHUDLogic.m_Singleton.SetActivePanels(MomHUDLogic.EPanelTypes.LevelMinigameInfoWindow);
+		MomHUDLogic.m_Singleton.SetActivePanels((int)MomHUDLogic.PanelFlags.ChallengeInfoWindow);
 
 		m_SpeedUpPriceText.Text = m_SpeedUpCrystalPrice.ToString();
 		
@@ -151,7 +151,7 @@ public class MomChallengeInfoWindowLogic : MonoBehaviour, ConfirmationPopUpListn
 
 		if (m_SettingsPanelHideSound)
 		{
-			GameSoundManager.GetPointer().PlaySound2DOnce (m_SettingsPanelHideSound, GameSoundManager.EGameSoundPriority.Priority_VerySmall);
+			GameSoundManager.GetPointer().PlaySound2DOnce (m_SettingsPanelHideSound, 1, false, false);
 		}
 	}
 	//===========================================================
@@ -180,7 +180,7 @@ public class MomChallengeInfoWindowLogic : MonoBehaviour, ConfirmationPopUpListn
 		}
 		else
 		{
-			MomHUDLogic.m_Singleton.SetActivePanels(MomHUDLogic.EPanelTypes.Unknown);
+			MomHUDLogic.m_Singleton.SetActivePanels(0);
 			ConfirmationPopupPrice.m_Singleton.Display(m_SpeedUpCrystalPrice, false, this);
 		}
 	}

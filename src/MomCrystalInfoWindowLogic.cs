@@ -47,10 +47,10 @@ public class MomCrystalInfoWindowLogic : MonoBehaviour, ConfirmationPopUpListner
 
 		if (m_SettingsPanelShowSound)
 		{
-			GameSoundManager.GetPointer().PlaySound2DOnce(m_SettingsPanelShowSound, GameSoundManager.EGameSoundPriority.Priority_VerySmall);
+			GameSoundManager.GetPointer().PlaySound2DOnce(m_SettingsPanelShowSound, 1, false, false);
 		}
 		
-		MomHUDLogic.m_Singleton.SetActivePanels(MomHUDLogic.EPanelTypes.CrystalsHutInfoWindow);
+		MomHUDLogic.m_Singleton.SetActivePanels((int)MomHUDLogic.PanelFlags.CrystalInfoWindow);
 
 		SetNumCharges(hut.Timer.GetMaxCharges());
 		
@@ -195,7 +195,7 @@ public class MomCrystalInfoWindowLogic : MonoBehaviour, ConfirmationPopUpListner
 		m_SelectedHut = null;
 		if (m_SettingsPanelHideSound)
 		{
-			GameSoundManager.GetPointer().PlaySound2DOnce (m_SettingsPanelHideSound, GameSoundManager.EGameSoundPriority.Priority_VerySmall);
+			GameSoundManager.GetPointer().PlaySound2DOnce (m_SettingsPanelHideSound, 1, false, false);
 		}
 	}
 	//===========================================================
@@ -225,7 +225,7 @@ public class MomCrystalInfoWindowLogic : MonoBehaviour, ConfirmationPopUpListner
 		}
 		else
 		{
-			MomHUDLogic.m_Singleton.SetActivePanels(MomHUDLogic.EPanelTypes.Unknown);
+			MomHUDLogic.m_Singleton.SetActivePanels(0);
 			ConfirmationPopupPrice.m_Singleton.Display(GetCurrSpeedUpPrice(), false, this);
 		}
 	}

@@ -30,6 +30,7 @@ public class MomPriceTag : MonoBehaviour, MomCrystalsCounter_listner, MomManaCou
 
     public void Initialize(int price, bool is_price_in_crystals)
     {
+        m_Price = price;
         m_PriceText.Text = price.ToString();
         m_IsPriceInCrystals = is_price_in_crystals;
         OnManaOrCrystalsAmountChanged();

@@ -201,7 +201,7 @@ public class ShopWindow : MonoBehaviour , GameStoreListner {
 
         m_MessageWindow.Hide();
 	}
-    void OnPurcheaseSuccessfulInternal(string product_id)
+    public void OnPurcheaseSuccessfulInternal(string product_id)
     {
         for (int i = 0; i < m_Tabs.Length; i++)
             m_Tabs[i].OnOnlinePurcheaseSuccessful(product_id);

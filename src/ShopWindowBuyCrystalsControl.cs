@@ -131,6 +131,11 @@ public class ShopWindowBuyCrystalsControl : ShopWindowBuyControl {
         {
             return true;
         }
+        if (!m_InitializedFromInternet)
+        {
+            m_ProductIdx = GameStoreManager.GetPointer().GetProductIdx(GetProductIdForCurrGameVersion());
+            m_InitializedFromInternet = m_ProductIdx >= 0;
+        }
 		return m_InitializedFromInternet;
 	}
 	public void OnClicked()

@@ -1,0 +1,4 @@
+public interface ConfirmationPopUpListner
+{
+	void OnPopUpFinished(ConfirmationPopUp.EConfirmationPopUpResult result);
+}

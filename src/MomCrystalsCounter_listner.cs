@@ -1,0 +1,4 @@
+public interface MomCrystalsCounter_listner
+{
+	void OnCrystalsAmountChanged();
+}

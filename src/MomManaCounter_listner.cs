@@ -1,0 +1,4 @@
+public interface MomManaCounter_listner
+{
+	void OnManaAmountChanged();
+}

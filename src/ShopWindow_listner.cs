@@ -1,0 +1,4 @@
+public interface ShopWindow_listner
+{
+	void OnShopWindowClosed();
+}
