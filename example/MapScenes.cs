@@ -100,7 +100,7 @@ public static class MapScenes
 		crystal.m_PlayButton = Build.Button("Crystal Play", w, crystal, "OnPlayClicked", -1f, -1f);
 		crystal.m_PlayButtonResizer = crystal.m_PlayButton.gameObject.AddComponent<PingPongResizer>();
 		crystal.m_SpeedUpButton = Build.Button("Crystal Speed Up", w, crystal, "OnSpeedUpClicked", 0f, -2f);
-		crystal.m_SpeedUpPriceText = Build.Text("Crystal Speed Up Price", crystal.m_SpeedUpButton.transform, "", 0f, -2.5f);
+		crystal.m_SpeedUpPriceText = Build.Text("Crystal Speed Up Price", crystal.m_SpeedUpButton.transform, "", 0f, -0.5f);
 		Build.Button("Crystal Exit", w, crystal, "OnExitClicked", 1f, -1f);
 		crystal.m_TimeTillRechargeText = Build.Text("Crystal Next Charge", w, "", 0f, 0f);
 		crystal.m_CrystalChargedText = Build.Text("Crystal Charged", w, "Ready to play", 0f, 0.5f);
@@ -120,7 +120,7 @@ public static class MapScenes
 		minigame.m_PlayButton = Build.Button("Minigame Play", w, minigame, "OnPlayClicked", -1f, -1f);
 		minigame.m_PlayButtonResizer = minigame.m_PlayButton.gameObject.AddComponent<PingPongResizer>();
 		minigame.m_SpeedUpButton = Build.Button("Minigame Speed Up", w, minigame, "OnSpeedUpClicked", 0f, -2f);
-		minigame.m_SpeedUpPriceText = Build.Text("Minigame Speed Up Price", minigame.m_SpeedUpButton.transform, "", 0f, -2.5f);
+		minigame.m_SpeedUpPriceText = Build.Text("Minigame Speed Up Price", minigame.m_SpeedUpButton.transform, "", 0f, -0.5f);
 		Build.Button("Minigame Exit", w, minigame, "OnExitClicked", 1f, -1f);
 		minigame.m_TimeTillRechargeText = Build.Text("Minigame Time Left", w, "", 0f, 0f);
 		minigame.m_CrystalRechargingText = Build.Text("Minigame Resting", w, "Resting", 0f, 0.5f);
@@ -133,7 +133,7 @@ public static class MapScenes
 		challenge.m_PlayButton = Build.Button("Challenge Play", w, challenge, "OnPlayClicked", -1f, -1f);
 		challenge.m_PlayButtonResizer = challenge.m_PlayButton.gameObject.AddComponent<PingPongResizer>();
 		challenge.m_SpeedUpButton = Build.Button("Challenge Speed Up", w, challenge, "OnSpeedUpClicked", 0f, -2f);
-		challenge.m_SpeedUpPriceText = Build.Text("Challenge Speed Up Price", challenge.m_SpeedUpButton.transform, "", 0f, -2.5f);
+		challenge.m_SpeedUpPriceText = Build.Text("Challenge Speed Up Price", challenge.m_SpeedUpButton.transform, "", 0f, -0.5f);
 		Build.Button("Challenge Exit", w, challenge, "OnExitClicked", 1f, -1f);
 		challenge.m_TimeTillRechargeText = Build.Text("Challenge Time Left", w, "", 0f, 0f);
 		challenge.m_CrystalRechargingText = Build.Text("Challenge Resting", w, "Resting", 0f, 0.5f);
