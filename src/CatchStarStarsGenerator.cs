@@ -149,11 +149,11 @@ public class CatchStarStarsGenerator : MonoBehaviour
         new_mana_info.Initialize(mana_amount, combo_idx);
 
         if (combo_idx >= 3)
-            GameSoundManager.GetPointer().PlaySound2DOnce(m_TheBestSound, GameSoundManager.ESoundPlayChannels.NO_CANCEL, false);
+            GameSoundManager.GetPointer().PlaySound2DOnce(m_TheBestSound, (int)SoundManager.SoundType.MINIGAMES, true, false);
         else if (combo_idx >= 2)
-            GameSoundManager.GetPointer().PlaySound2DOnce(m_AlmostTheBestSound, GameSoundManager.ESoundPlayChannels.NO_CANCEL, false);
+            GameSoundManager.GetPointer().PlaySound2DOnce(m_AlmostTheBestSound, (int)SoundManager.SoundType.MINIGAMES, true, false);
         else
-            GameSoundManager.GetPointer().PlaySound2DOnce(m_NormalSounds, GameSoundManager.ESoundPlayChannels.NO_CANCEL, false);
+            GameSoundManager.GetPointer().PlaySound2DOnce(m_NormalSounds, (int)SoundManager.SoundType.MINIGAMES, true, false);
     }
 
 }
