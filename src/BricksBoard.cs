@@ -164,7 +164,7 @@ public class BricksBoard : MonoBehaviour
 		{
 			TDLevelManager.m_Singleton.CannonManager.OnBrickReachedSlot();
 			TDLevelManager.m_Singleton.CannonManager.ReportPuzzleFailedIfNeeded();
-			TDLevelManager.m_Singleton.CannonManager.UpdateShootableCanonsHelperVis();
+			TDLevelManager.m_Singleton.CannonManager.UpdateShootableCanonsHelperVis(false);
 		}
 		m_IsBrickFlying = false;
 
@@ -429,7 +429,7 @@ public class BricksBoard : MonoBehaviour
 			}
 		}
 		
-		TDLevelManager.m_Singleton.CannonManager.UpdateShootableCanonsHelperVis();
+		TDLevelManager.m_Singleton.CannonManager.UpdateShootableCanonsHelperVis(false);
 	}
 
 	public Point2 GetSlotBoardPosition(BricksBoardSlot slot)
@@ -991,7 +991,7 @@ public class BricksBoardSlotVis : MonoBehaviour, BricksBoardVis_vertex_pin_listn
 	{
 		if (m_CreateEffectSound != null)
 		{
-			GameSoundManager.GetPointer().PlaySound2DOnce(m_CreateEffectSound, 100);
+			GameSoundManager.GetPointer().PlaySound2DOnce(m_CreateEffectSound, 100, true, false);
 		}
 		if (m_CreateSelfParticleSystems == null || m_CreateSelfParticleSystems.Length == 0)
 		{
@@ -1040,7 +1040,7 @@ public class BricksBoardSlotVis : MonoBehaviour, BricksBoardVis_vertex_pin_listn
 		int index = (int)(((float)unsolvedBoardSlots / (float)totalBoardSlots) * sounds.Length);
 		index = sounds.Length - 1 - index;
 
-		AudioSource src = GameSoundManager.GetPointer().PlaySound2DOnce(sounds[index], 129);
+		AudioSource src = GameSoundManager.GetPointer().PlaySound2DOnce(sounds[index], 129, true, false);
 		src.volume = snd_volume;
 
 		if (enabled == false)

@@ -366,7 +366,7 @@ public class BricksLevelGenerator_forward : BricksLevelGenerator {
 		while ( filtered_std_cannons.Count > 0 )
 		{
 			int rnd = UnityEngine.Random.Range(0,filtered_std_cannons.Count);
-			Point2 shoot_pos = null;
+			Point2 shoot_pos = new Point2();
 			BricksBrick.EBrickTypes prev_slot_type = BricksBrick.EBrickTypes.UNDEFINED;
 
 			if ( !GetShootPosition (filtered_std_cannons[rnd], ref shoot_pos ) )

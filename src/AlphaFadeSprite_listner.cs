@@ -1,0 +1,4 @@
+public interface AlphaFadeSprite_listner
+{
+	void OnFadeFinished(bool fade_in);
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface BricksBoardVis_vertex_pin_listner
+{
+	void OnPinPosChanged(Vector3 new_pos);
+}
