@@ -1,0 +1,5 @@
+// told when an animation of a sequence has played to its end
+public interface ASAnimation_listner
+{
+	void OnAnimEnded();
+}
