@@ -60,6 +60,7 @@ public static class MapScenes
 				BuildLevelHut(root, lvl.m_LevelId, x);
 			x += 2.4f;
 		}
+		MapScenesAnims.Add(root, room_idx, is_library);
 		scene.SetActive(true);
 	}
 
