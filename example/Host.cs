@@ -17,6 +17,7 @@ public static class Host
 		s_Registered = true;
 		Application.RegisterScene("MainMenu", () => Debug.Log("Scene MainMenu"));
 		Application.RegisterScene("Shop", () => Debug.Log("Scene Shop"));
+		LevelScene.Register();
 	}
 
 	// the services a scene of the game holds
