@@ -107,7 +107,8 @@ public class BricksGameModeLoader
             return null;
         }
 
-        new_definition.m_TutorialPrefabPath = tutorial_path;
+        if (new_definition != null)
+            new_definition.m_TutorialPrefabPath = tutorial_path;
 
         return new_definition;
     }
