@@ -26,9 +26,6 @@ public static class LevelScene
 
 	public static void Register()
 	{
-		Resources.Register("GameSaveManager", Build.Prefab("GameSaveManager", go => go.AddComponent<GameSaveManager>()));
-		Resources.Register("GameSoundManager", Build.Prefab("GameSoundManager", go => go.AddComponent<GameSoundManager>()));
-
 		s_BoardPrefab = BuildBoardPrefab();
 		CannonBase cannon = Build.Prefab("Cannon", go =>
 		{
