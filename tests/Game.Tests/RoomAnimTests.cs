@@ -86,6 +86,7 @@ public class RoomAnimTests : GameTest
 		Assert.False(Shown("Hut 98001 Price"));
 		Assert.True(Host.Find("Sparks(Clone)").GetComponent<ParticleSystem>().isPlaying);
 		Assert.Equal(3, Save.GetIntToSave(GameSaveManager.ESavedIntsTypes.LibraryAnims));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -109,5 +110,6 @@ public class RoomAnimTests : GameTest
 		Host.Wait(3.5f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.True(InformationExchanger.GetPointer().m_ShowEndGamePopup);
+		Assert.Empty(Engine.Exceptions);
 	}
 }
