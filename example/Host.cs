@@ -21,6 +21,7 @@ public static class Host
 		Resources.Register("GameSoundManager", Build.Prefab("GameSoundManager", go => go.AddComponent<GameSoundManager>()));
 		MapScenes.Register();
 		LevelScene.Register();
+		GeneratorScene.Register();
 	}
 
 	// the services a scene of the game holds

@@ -163,7 +163,7 @@ public static class LevelScene
 	}
 
 	// built inactive, then woken at once, as a loaded Unity scene is
-	static void BuildLevel(int level_id)
+	public static void BuildLevel(int level_id)
 	{
 		Host.AddServices();
 		GameObject scene = Build.Obj("Level");
@@ -189,6 +189,7 @@ public static class LevelScene
 		BricksUndoManager undo = Build.Obj("Undo Manager", root).AddComponent<BricksUndoManager>();
 
 		BuildHUD(root, undo);
+		GeneratorScene.Add(level_id, root);
 		scene.SetActive(true);
 	}
 

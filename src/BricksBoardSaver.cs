@@ -18,7 +18,7 @@ public class BricksBoardSaver : BricksBoardSaverLoader_base {
 
 		string day_month = "day_" + DateTime.Now.Day + "_" + DateTime.Now.Month;
 		string day_info = day_month + "_at_" + DateTime.Now.Hour + "_" + DateTime.Now.Minute + "_" + DateTime.Now.Second;
-		string path = "GeneratedLevels\\level_" + w + "x" + h + "_" + day_info + ".txt";
+		string path = "GeneratedLevels/level_" + w + "x" + h + "_" + day_info + ".txt";
 
 
 		// finally - saving to file

@@ -20,7 +20,7 @@ public class BricksParamsSaver : BricksBoardSaverLoader_base
         string stamp = "day_" + System.DateTime.Now.Day + "_" + System.DateTime.Now.Month;
         string time_stamp = stamp + "_at_" + System.DateTime.Now.Hour.ToString() + "_"
             + System.DateTime.Now.Minute.ToString() + "_" + System.DateTime.Now.Second.ToString();
-        string file_path = "GeneratedParams\\params_" + gen_params.m_BoardSize.ToString() + "_" + time_stamp + ".txt";
+        string file_path = "GeneratedParams/params_" + gen_params.m_BoardSize.ToString() + "_" + time_stamp + ".txt";
 
         StreamWriter writer = new StreamWriter(file_path);
         writer.Write(file_string);

@@ -232,8 +232,10 @@ namespace UnityEngine
 			get { return s_Seed; }
 			set { s_Seed = value; s_Rand = new System.Random(value); }
 		}
-		public static float value { get { return (float)s_Rand.NextDouble(); } }
-		public static float Range(float min, float max) { return min + (float)s_Rand.NextDouble() * (max - min); }
-		public static int Range(int min, int max) { return max <= min ? min : s_Rand.Next(min, max); }
+		// as Unity's, the seed read back is the generator's state: it moves on with every number drawn
+		static System.Random Draw() { s_Seed = unchecked(s_Seed * 1103515245 + 12345); return s_Rand; }
+		public static float value { get { return (float)Draw().NextDouble(); } }
+		public static float Range(float min, float max) { return min + (float)Draw().NextDouble() * (max - min); }
+		public static int Range(int min, int max) { return max <= min ? min : Draw().Next(min, max); }
 	}
 }
