@@ -87,10 +87,10 @@ public class BricksGameModeChallenge : BricksGameModeBase {
 	
 	public override void GetVictoryAnalyticsString(ref string val1, ref string val2) {
 		val1 = "puzzles solved";
-		val2 = HUDRestartButton.m_Singleton.NumRestartsLeft.ToString();
+		val2 = BricksPuzzleCounter.m_Singleton.GetCurrentPuzzle().ToString();
 	}
 	public override void GetDefeatAnalyticsString(ref string val1, ref string val2) {
 		val1 = "puzzles solved";
-		val2 = HUDRestartButton.m_Singleton.NumRestartsLeft.ToString();
+		val2 = BricksPuzzleCounter.m_Singleton.GetCurrentPuzzle().ToString();
 	}
 }
