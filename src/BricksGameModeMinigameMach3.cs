@@ -48,7 +48,7 @@ public class BricksGameModeMinigameMach3 : BricksGameModeBase
 
 	public override void OnLevelRessurect()
 	{
-		HeroMinigameStarsManager.m_Singleton.OnTimeBought();
+		Mach3MinigameStarsManager.m_Singleton.OnTimeBought();
 	}
 
 	 public override void GetVictoryAnalyticsString(ref string val1, ref string val2)
