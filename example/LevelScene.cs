@@ -189,6 +189,7 @@ public static class LevelScene
 		BricksUndoManager undo = Build.Obj("Undo Manager", root).AddComponent<BricksUndoManager>();
 
 		BuildHUD(root, undo);
+		LevelSceneMinigames.Add(level_id, root);
 		scene.SetActive(true);
 	}
 
