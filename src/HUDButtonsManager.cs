@@ -7,6 +7,8 @@ public class HUDButtonsManager : MonoBehaviour
 
 	public UIButton m_RestartButton;
 	public Transform m_RestartPointer;
+	// the level has no restart (the minigames): the button stays hidden and off
+	private bool m_RestartHidden = false;
 
 	void Awake()
 	{
@@ -56,7 +58,7 @@ public class HUDButtonsManager : MonoBehaviour
 
 	public void SetRestartButtonEnabled(bool enabled)
 	{
-		m_RestartButton.controlIsEnabled = enabled;
+		m_RestartButton.controlIsEnabled = enabled && !m_RestartHidden;
 		if (!enabled)
 			HideRestartPointer();
 	}
@@ -70,6 +72,7 @@ public class HUDButtonsManager : MonoBehaviour
 
 	public void HideRestartButton()
 	{
+		m_RestartHidden = true;
 		HideButton(m_RestartButton.transform);
 		HideRestartPointer();
 	}

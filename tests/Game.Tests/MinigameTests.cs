@@ -161,6 +161,9 @@ public class MinigameTests : GameTest
 		Host.Load("Level98003");
 		Host.Wait(5f);
 		Assert.Equal(9, All<Mach3MinigameStar>().Count);
+		// no restart: the button stays hidden and off after the board's show
+		Assert.False(Host.Find("Restart").GetComponent<UIButton>().controlIsEnabled);
+		Assert.DoesNotContain(Host.Shown(), go => go.name == "Restart");
 
 		// the group: the tapped star and its same-coloured neighbours, theirs, ...; mana = n/2 + (n-1)/3
 		Mach3MinigameStar star = All<Mach3MinigameStar>().First(s => SameColourNeighbours(s).Length > 0);
