@@ -37,6 +37,12 @@ public class HUDTimeSolutionPanel : MonoBehaviour
 		HUDButtonsManager.SetRendered(transform, true);
 	}
 
+	// EZ GUI handler of the solution button
+	public void OnSolutionClicked()
+	{
+		TDLevelManager.m_Singleton.TurnOnSolutionShower();
+	}
+
 	public int GetAdditionalTimeCost()
 	{
 		return m_AdditionalTimeCost;

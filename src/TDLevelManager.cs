@@ -82,6 +82,15 @@ public class TDLevelManager : MonoBehaviour
 		++m_CurrBoardNumber;
 	}
 
+	// the solution button's: from now on the level shows the next shot of the board's solution
+	public SolutionShower m_SolutionShowerPrefab;
+
+	public void TurnOnSolutionShower()
+	{
+		if (m_SolutionShower == null)
+			m_SolutionShower = (SolutionShower)Instantiate(m_SolutionShowerPrefab);
+	}
+
 	public void Victory()
 	{
 		BricksTimer.m_Singleton.OnPreVictory();
