@@ -20,6 +20,7 @@ public static class Host
 		Resources.Register("GameSaveManager", Build.Prefab("GameSaveManager", go => go.AddComponent<GameSaveManager>()));
 		Resources.Register("GameSoundManager", Build.Prefab("GameSoundManager", go => go.AddComponent<GameSoundManager>()));
 		MapScenes.Register();
+		LevelScene.Register();
 	}
 
 	// the services a scene of the game holds
