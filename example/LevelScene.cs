@@ -224,5 +224,6 @@ public static class LevelScene
 		Build.Button("Undo", buttons.transform, undo, "OnUndoClicked", 5f, 5.3f);
 
 		Build.Obj("Time Solution Panel", root).AddComponent<HUDTimeSolutionPanel>();
+		LevelSceneTimed.BuildHUD(root);
 	}
 }

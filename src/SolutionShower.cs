@@ -9,6 +9,7 @@ public class SolutionShower : BricksTutorialBase
 
 	private CannonBase m_NextCannon;
 	private CannonBase.SimulationBrick m_NextBrick;
+	private CannonBase.SimulationBrick m_FiredBrick;
 	private bool m_OffSolution = false;
 
 	// turned on by the solution button while the board waits for a shot
@@ -40,9 +41,12 @@ public class SolutionShower : BricksTutorialBase
 		ShowNextShot();
 	}
 
+	// the shot keeps to the solution when its brick's count is the number of bricks left after it
 	public override void OnCannonFired(CannonBase.EShootOrientation orient, int line)
 	{
-		if (m_NextCannon == null || m_NextCannon.ShootOrientation != orient || m_NextCannon.ShootLine != line)
+		CannonBase cannon = TDLevelManager.m_Singleton.CannonManager.GetCannon(orient, line);
+		m_FiredBrick = cannon.GetSimulationBricksList()[cannon.GetSimulationBricksNum() - cannon.Bricks.Count - 1];
+		if (m_FiredBrick.shoots_remaining_after != GetBricksLeft())
 			m_OffSolution = true;
 		HidePointer();
 	}
@@ -50,7 +54,7 @@ public class SolutionShower : BricksTutorialBase
 	public override void OnBrickReachedBoard(int slot_x, int slot_z, BricksBrick brick)
 	{
 		// a universal brick must reach its slot (a board-changing one reports none)
-		if (brick.m_IsShotFromUniversalCannon && slot_x >= 0 && (slot_x != m_NextBrick.board_x || slot_z != m_NextBrick.board_z))
+		if (brick.m_IsShotFromUniversalCannon && slot_x >= 0 && (slot_x != m_FiredBrick.board_x || slot_z != m_FiredBrick.board_z))
 			m_OffSolution = true;
 		ShowNextShot();
 	}
@@ -59,32 +63,28 @@ public class SolutionShower : BricksTutorialBase
 	{
 		HidePointer();
 
+		int bricks_left = GetBricksLeft();
+		if (bricks_left == 0)
+			return;
 		CannonBase[][] cannons = TDLevelManager.m_Singleton.CannonManager.GetCannons();
-		int bricks_left = 0;
-		int next_count = -1;
 		for (int i = 0; i < cannons.Length; i++)
 		{
 			for (int j = 0; j < cannons[i].Length; j++)
 			{
 				CannonBase cannon = cannons[i][j];
-				int cannon_left = cannon.Bricks.Count;
-				if (cannon_left == 0)
+				if (cannon.IsEmpty())
 					continue;
-				bricks_left += cannon_left;
-				CannonBase.SimulationBrick front = cannon.GetSimulationBricksList()[cannon.GetSimulationBricksNum() - cannon_left];
-				if (front.shoots_remaining_after > next_count)
+				CannonBase.SimulationBrick front = cannon.GetSimulationBricksList()[cannon.GetSimulationBricksNum() - cannon.Bricks.Count];
+				if (m_NextCannon == null || front.shoots_remaining_after > m_NextBrick.shoots_remaining_after)
 				{
-					next_count = front.shoots_remaining_after;
 					m_NextCannon = cannon;
 					m_NextBrick = front;
 				}
 			}
 		}
-		if (bricks_left == 0)
-			return;
 
 		// while the player keeps to the solution, the bricks left count down from bricks_left-1
-		if (next_count != bricks_left - 1)
+		if (m_NextBrick.shoots_remaining_after != bricks_left - 1)
 			m_OffSolution = true;
 		if (m_OffSolution)
 		{
@@ -95,6 +95,16 @@ public class SolutionShower : BricksTutorialBase
 
 		m_Pointer.position = GetNextShotPosition();
 		HUDButtonsManager.SetRendered(m_Pointer, true);
+	}
+
+	private int GetBricksLeft()
+	{
+		int bricks_left = 0;
+		CannonBase[][] cannons = TDLevelManager.m_Singleton.CannonManager.GetCannons();
+		for (int i = 0; i < cannons.Length; i++)
+			for (int j = 0; j < cannons[i].Length; j++)
+				bricks_left += cannons[i][j].Bricks.Count;
+		return bricks_left;
 	}
 
 	private Vector3 GetNextShotPosition()
