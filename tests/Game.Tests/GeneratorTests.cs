@@ -7,8 +7,25 @@ using Xunit;
 using T = BricksBrick.EBrickTypes;
 
 // the level generator: the developer's Generator scene, its save buttons, and the three modes of generated puzzles
-public class GeneratorTests : GameTest
+public class GeneratorTests : GameTest, IDisposable
 {
+	// each test works in a folder of its own: the Generator scene makes its save folders in the working folder
+	readonly string m_Folder = Path.Combine(Path.GetTempPath(), "gen_" + Guid.NewGuid().ToString("N"));
+	readonly string m_WorkingFolder = Directory.GetCurrentDirectory();
+
+	public GeneratorTests()
+	{
+		Directory.CreateDirectory(m_Folder);
+		Directory.SetCurrentDirectory(m_Folder);
+	}
+
+	public new void Dispose()
+	{
+		base.Dispose();
+		Directory.SetCurrentDirectory(m_WorkingFolder);
+		Directory.Delete(m_Folder, true);
+	}
+
 	static BricksBoard Board { get { return TDLevelManager.m_Singleton.Board; } }
 	static CannonsManager Cannons { get { return TDLevelManager.m_Singleton.CannonManager; } }
 	static TextAsset Asset(string path) { return (TextAsset)Resources.Load(path); }
@@ -108,44 +125,32 @@ public class GeneratorTests : GameTest
 	[Fact]
 	public void SaveButtons_WriteBoardAndParamsThatLoadBack()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "gen_" + Guid.NewGuid().ToString("N"));
-		string cwd = Directory.GetCurrentDirectory();
-		Directory.CreateDirectory(dir);
-		Directory.SetCurrentDirectory(dir);
-		try
-		{
-			Host.Load("Generator");
-			new BricksParamsLoader().GenerateBoardFromTextAsset(Asset("Params/params_3x3_special"));
-			string board = Config();
+		Host.Load("Generator");
+		new BricksParamsLoader().GenerateBoardFromTextAsset(Asset("Params/params_3x3_special"));
+		string board = Config();
 
-			// a shot, then the save: the untouched board is written
-			Shoot(RecordedSolution()[0]);
-			Host.Tap("Save Board");
-			Host.Tap("Save Params");
-			string[] boards = Directory.GetFiles("GeneratedLevels");
-			string[] params_files = Directory.GetFiles("GeneratedParams");
-			Assert.Single(boards);
-			Assert.Single(params_files);
-			Assert.Matches(@"level_3x3_day_\d+_\d+_at_\d+_\d+_\d+\.txt$", boards[0]);
-			Assert.Matches(@"params_size_3x3_day_\d+_\d+_at_\d+_\d+_\d+\.txt$", params_files[0]);
+		// a shot, then the save: the untouched board is written
+		Shoot(RecordedSolution()[0]);
+		Host.Tap("Save Board");
+		Host.Tap("Save Params");
+		string[] boards = Directory.GetFiles("GeneratedLevels");
+		string[] params_files = Directory.GetFiles("GeneratedParams");
+		Assert.Single(boards);
+		Assert.Single(params_files);
+		Assert.Matches(@"level_3x3_day_\d+_\d+_at_\d+_\d+_\d+\.txt$", boards[0]);
+		Assert.Matches(@"params_size_3x3_day_\d+_\d+_at_\d+_\d+_\d+\.txt$", params_files[0]);
 
-			Host.Tap("New Board");
-			new BricksBoardLoader().GenerateBoardFromTextAsset(new TextAsset(File.ReadAllText(boards[0])));
-			Assert.Equal(board, Config());
+		Host.Tap("New Board");
+		new BricksBoardLoader().GenerateBoardFromTextAsset(new TextAsset(File.ReadAllText(boards[0])));
+		Assert.Equal(board, Config());
 
-			BricksLevelGenerator_params saved = TDLevelManager.m_Singleton.m_GeneratorParams;
-			TDLevelManager.m_Singleton.m_GeneratorParams = new BricksLevelGenerator_params();
-			new BricksParamsLoader().GenerateBoardFromTextAsset(new TextAsset(File.ReadAllText(params_files[0])));
-			Assert.Equal(1, saved.m_NumNinjasMin);
-			foreach (var f in typeof(BricksLevelGenerator_params).GetFields())
-				Assert.Equal(f.GetValue(saved), f.GetValue(TDLevelManager.m_Singleton.m_GeneratorParams));
-			Assert.Empty(Engine.Exceptions);
-		}
-		finally
-		{
-			Directory.SetCurrentDirectory(cwd);
-			Directory.Delete(dir, true);
-		}
+		BricksLevelGenerator_params saved = TDLevelManager.m_Singleton.m_GeneratorParams;
+		TDLevelManager.m_Singleton.m_GeneratorParams = new BricksLevelGenerator_params();
+		new BricksParamsLoader().GenerateBoardFromTextAsset(new TextAsset(File.ReadAllText(params_files[0])));
+		Assert.Equal(1, saved.m_NumNinjasMin);
+		foreach (var f in typeof(BricksLevelGenerator_params).GetFields())
+			Assert.Equal(f.GetValue(saved), f.GetValue(TDLevelManager.m_Singleton.m_GeneratorParams));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	// params no board can hold (a 4x4 of empty slots): the developer stays in the generator, a player's level goes
