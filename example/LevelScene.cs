@@ -95,9 +95,17 @@ public static class LevelScene
 				go.AddComponent<BrickAnimManager>();
 				BricksBrick b;
 				if (tpe == BricksBrick.EBrickTypes.FLIPPER)
-					b = go.AddComponent<BricksBrickFlipper>();
+				{
+					BricksBrickFlipper f = go.AddComponent<BricksBrickFlipper>();
+					f.m_FlipEffectParticles = Build.Obj("Flip effect", go.transform).AddComponent<ParticleSystem>();
+					b = f;
+				}
 				else if (tpe == BricksBrick.EBrickTypes.CRAZY_NEW)
-					b = go.AddComponent<BricksBrickCrazy>();
+				{
+					BricksBrickCrazy c = go.AddComponent<BricksBrickCrazy>();
+					c.m_FlipEffectParticles = Build.Obj("Flip effect", go.transform).AddComponent<ParticleSystem>();
+					b = c;
+				}
 				else if (tpe == BricksBrick.EBrickTypes.ROUNDER)
 					b = go.AddComponent<BricksBrickRounder>();
 				else
