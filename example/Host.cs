@@ -105,6 +105,9 @@ public static class Host
 			Vector3 p = ScreenPoint(go);
 			SpriteText t = go.GetComponent<SpriteText>();
 			string text = t != null ? " \"" + t.Text + "\"" : "";
+			UIStateToggleBtn toggle = go.GetComponent<UIStateToggleBtn>();
+			if (toggle != null)
+				text += " [" + toggle.StateName + "]";
 			Console.WriteLine(go.name + " @" + Mathf.RoundToInt(p.x) + "," + Mathf.RoundToInt(p.y) + text);
 		}
 	}

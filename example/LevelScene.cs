@@ -189,6 +189,7 @@ public static class LevelScene
 		BricksUndoManager undo = Build.Obj("Undo Manager", root).AddComponent<BricksUndoManager>();
 
 		BuildHUD(root, undo);
+		LevelSceneEnd.Add(root);
 		scene.SetActive(true);
 	}
 

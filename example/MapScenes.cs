@@ -160,7 +160,7 @@ public static class MapScenes
 		Build.Button("Unlock Exit", w, unlock, "OnExitClicked", 1f, -1f);
 	}
 
-	static void BuildPopUps(Transform root)
+	public static void BuildPopUps(Transform root)
 	{
 		UIPanel panel = Build.Obj("Confirmation PopUp", root, 0f, 2f, 0f).AddComponent<UIPanel>();
 		panel.m_Shown = false;

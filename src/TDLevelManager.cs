@@ -53,6 +53,9 @@ public class TDLevelManager : MonoBehaviour
 	{
 		// the level's objects go with the scene: they skip their own cleanup
 		FloorGridManager.m_LevelClosing = true;
+		// a level left from its pause leaves the time running
+		if (m_Paused)
+			TimeManagerTD.GetPointer().ResumeGame();
 		if (m_Singleton == this)
 			m_Singleton = null;
 	}
@@ -86,12 +89,22 @@ public class TDLevelManager : MonoBehaviour
 	{
 		BricksTimer.m_Singleton.OnPreVictory();
 
-		CampaignManager.GetPointer().SetIsWonForLevel(m_LevelId, true);
+		// the developer's generator has no level in the table: nothing to award
+		if (m_GeneratorLevel)
+			return;
+
+		GrantAwardsAndSetLevelAsWon();
 
 		GameSaveManager save = GameSaveManager.GetPointer();
 		save.SetIntToSaveNoResave(GameSaveManager.ESavedIntsTypes.VictoriesInARow, save.GetIntToSave(GameSaveManager.ESavedIntsTypes.VictoriesInARow) + 1);
 		save.SetIntToSaveNoResave(GameSaveManager.ESavedIntsTypes.DefeatsInARow, 0);
 		save.Resave();
+
+		HUDSettingsPanelLogic.m_Singleton.SetSkinAndShow(HUDSettingsPanelLogic.EShowReason.Victory);
+
+		string param_name = "", param_value = "";
+		BricksGameModeManager.m_Singleton.GameMode.GetVictoryAnalyticsString(ref param_name, ref param_value);
+		LogAnaliticsForCurrLevel("Victory", param_name, param_value);
 	}
 
 	public void Defeat()
@@ -110,5 +123,132 @@ public class TDLevelManager : MonoBehaviour
 		save.SetIntToSaveNoResave(GameSaveManager.ESavedIntsTypes.DefeatsInARow, save.GetIntToSave(GameSaveManager.ESavedIntsTypes.DefeatsInARow) + 1);
 		save.SetIntToSaveNoResave(GameSaveManager.ESavedIntsTypes.VictoriesInARow, 0);
 		save.Resave();
+
+		HUDSettingsPanelLogic.m_Singleton.SetSkinAndShow(HUDSettingsPanelLogic.EShowReason.Defeat);
+
+		string param_name = "", param_value = "";
+		BricksGameModeManager.m_Singleton.GameMode.GetDefeatAnalyticsString(ref param_name, ref param_value);
+		LogAnaliticsForCurrLevel("Defeat", param_name, param_value);
+	}
+
+	// the end of the level (HUDSettingsPanelLogic's): awards, pause, extra time, analytics
+	private bool m_Paused = false;
+
+	// the level table's award, or what the level earned: the mana counter's mana, the challenge's reward row
+	public int GetEnergyAward(bool with_bonus)
+	{
+		int award = Level.m_EnergyAward;
+		switch (BricksGameModeManager.m_Singleton.GameModeName)
+		{
+			case BricksGameModeManager.EGameMode.CHALLENGE:
+				CampaignLvl.ChallengeReward reward = GetChallengeReward();
+				award = reward != null ? reward.reward : 0;
+				break;
+			case BricksGameModeManager.EGameMode.MULTIPLE_RANDOM_PUZZLES:
+			case BricksGameModeManager.EGameMode.MINIGAME_CATCH_STAR:
+			case BricksGameModeManager.EGameMode.MINIGAME_HERO:
+			case BricksGameModeManager.EGameMode.MINIGAME_MACH3:
+				award = BricksManaCounter.m_Singleton.GetManaAmount();
+				break;
+		}
+		if (with_bonus)
+			award += Mathf.Max(GetBonusManaAward(), 0);
+		return award;
+	}
+
+	// the game mode's bonus for how well the level went; below zero when the mode gives none
+	public int GetBonusManaAward()
+	{
+		return BricksGameModeManager.m_Singleton.GameMode.GetPerformanceBonusForVictory(Level.m_EnergyAward);
+	}
+
+	public bool IsEnergyAwardCrystals()
+	{
+		if (BricksGameModeManager.m_Singleton.GameModeName == BricksGameModeManager.EGameMode.CHALLENGE)
+		{
+			CampaignLvl.ChallengeReward reward = GetChallengeReward();
+			return reward != null && reward.is_reward_in_crystals;
+		}
+		return Level.m_IsEnergyAwardCrystals;
+	}
+
+	// the best row of the challenge's reward table that the solved puzzles reach
+	private CampaignLvl.ChallengeReward GetChallengeReward()
+	{
+		int solved = BricksPuzzleCounter.m_Singleton.GetCurrentPuzzle();
+		CampaignLvl.ChallengeReward best = null;
+		foreach (CampaignLvl.ChallengeReward reward in Level.m_ChallengeRewards)
+			if (solved >= reward.num_puzzles && (best == null || reward.num_puzzles > best.num_puzzles))
+				best = reward;
+		return best;
+	}
+
+	public void GrantAwardsForLevel()
+	{
+		GameSaveManager.ESavedIntsTypes resource = IsEnergyAwardCrystals() ? GameSaveManager.ESavedIntsTypes.CrystalsAmount : GameSaveManager.ESavedIntsTypes.ManaAmount;
+		GameSaveManager save = GameSaveManager.GetPointer();
+		save.SetIntToSave(resource, save.GetIntToSave(resource) + GetEnergyAward(true));
+	}
+
+	public void GrantAwardsAndSetLevelAsWon()
+	{
+		GrantAwardsForLevel();
+		CampaignManager.GetPointer().SetIsWonForLevel(m_LevelId, true);
+		GameSaveManager.GetPointer().Resave();
+	}
+
+	// bought time after a defeat: the level goes on
+	public void Resurrect()
+	{
+		BricksTimer.m_Singleton.OnRessurect();
+		if (m_CannonManager != null)
+		{
+			CannonBase[][] cannons = m_CannonManager.GetCannons();
+			for (int i = 0; i < cannons.Length; i++)
+				for (int j = 0; j < cannons[i].Length; j++)
+					cannons[i][j].SetShootingEnabled(true);
+		}
+		HUDSettingsPanelLogic.m_Singleton.OnHide();
+		BricksGameModeManager.m_Singleton.GameMode.OnLevelRessurect();
+	}
+
+	public void StartMusic()
+	{
+		GameMusicManager.GetPointer().StartRoomMusic();
+	}
+
+	public void PauseGame()
+	{
+		if (m_Paused)
+			return;
+		m_Paused = true;
+		TimeManagerTD.GetPointer().PauseGame();
+		GameSoundManager.GetPointer().SetTimeScale(0f);
+	}
+
+	public void ResumeGame()
+	{
+		if (!m_Paused)
+			return;
+		m_Paused = false;
+		TimeManagerTD.GetPointer().ResumeGame();
+		GameSoundManager.GetPointer().SetTimeScale(1f);
+	}
+
+	public void LogAnaliticsForCurrLevel(string event_name, string param_name, string param_value)
+	{
+		AnalyticsManager_event level = new AnalyticsManager_event("Level id", m_LevelId.ToString());
+		if (param_name == "")
+			AnalyticsManager.m_Singleton.LogEvent(event_name, level);
+		else
+			AnalyticsManager.m_Singleton.LogEvent(event_name, level, new AnalyticsManager_event(param_name, param_value));
+	}
+
+	// how far the player got before leaving the level
+	public void LogAnaliticsForRestartQuit(string action)
+	{
+		string param_name = "", param_value = "";
+		BricksGameModeManager.m_Singleton.GameMode.GetDefeatAnalyticsString(ref param_name, ref param_value);
+		LogAnaliticsForCurrLevel("Level " + action, param_name, param_value);
 	}
 }
