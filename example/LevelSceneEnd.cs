@@ -40,20 +40,21 @@ public static class LevelSceneEnd
 		p = Panel("Win Panel", t).transform;
 		logic.m_WinPanel = p.GetComponent<UIPanel>();
 		Build.Text("Win Text", p, "Well done!", 0f, 2.5f);
+		// the award alone, or the award with the bonus in it
 		UIPanel award = Panel("Win Award", p);
-		logic.m_WinManaMessage = new[] { Build.Text("Win Award Amount", award.transform, "", 0f, 1.5f) };
-		logic.m_WinManaSymbol = new[] { Build.Sprite("Win Mana Symbol", award.transform, 0.8f, 1.5f) };
-		logic.m_WinCrystalSymbol = new[] { Build.Sprite("Win Crystal Symbol", award.transform, 0.8f, 1.5f) };
-		UIPanel bonus = Panel("Win Bonus", p);
+		UIPanel bonus = Panel("Win Award And Bonus", p);
+		logic.m_WinManaMessage = new[] { Build.Text("Win Award Amount", award.transform, "", 0f, 1.5f), Build.Text("Win Award Total", bonus.transform, "", 0f, 1.5f) };
+		logic.m_WinManaSymbol = new[] { Build.Sprite("Win Mana Symbol", award.transform, 0.8f, 1.5f), Build.Sprite("Win Total Mana Symbol", bonus.transform, 0.8f, 1.5f) };
+		logic.m_WinCrystalSymbol = new[] { Build.Sprite("Win Crystal Symbol", award.transform, 0.8f, 1.5f), Build.Sprite("Win Total Crystal Symbol", bonus.transform, 0.8f, 1.5f) };
 		Build.Text("Win Bonus Text", bonus.transform, "Bonus", -0.8f, 0.8f);
 		logic.m_WinBonusMessage = Build.Text("Win Bonus Amount", bonus.transform, "", 0f, 0.8f);
 		logic.m_WinWindowAnimationsNoBonus = Animations("Win Animations", p, award);
-		logic.m_WinWindowAnimationsBonus = Animations("Win Animations Bonus", p, award, bonus);
+		logic.m_WinWindowAnimationsBonus = Animations("Win Animations Bonus", p, bonus);
 		logic.m_WinWindowSoundPlayer = Build.Obj("Win Sounds", p).AddComponent<RandomSoundPlayer>();
 		logic.m_WinWindowSoundPlayer.m_Sounds = new[] { Build.Clip("cheer 1", 1f), Build.Clip("cheer 2", 1f) };
 		Build.Button("Win Continue", p, logic, "OnContinueFromVictoryOrDefeat", 0f, -1.5f);
 
-		// time up: the award earned, bought twice or three times over, continue
+		// time up: the award earned, then "multiplied" when bought twice or three times over; continue
 		p = Panel("Time Up Panel", t).transform;
 		logic.m_TimeIsUpPanel = p.GetComponent<UIPanel>();
 		Build.Text("Time Up Text", p, "Time is up!", 0f, 2.5f);

@@ -54,9 +54,10 @@ public class EndOfLevelTests : GameTest
 		StartLevel(1002);
 		TDLevelManager.m_Singleton.Victory();
 		Host.Wait(1f);
-		Assert.Equal("+30", Text("Win Award Amount"));
+		Assert.Equal("+30", Text("Win Award Total"));
 		Assert.Equal("+15", Text("Win Bonus Amount"));
 		Assert.True(Shown("Win Bonus Amount"));
+		Assert.False(Shown("Win Award Amount"));
 		Assert.Equal(30, Saved(S.ManaAmount));
 
 		// the intro: 900 goes on to 901, 901 to the map
