@@ -189,6 +189,7 @@ public static class LevelScene
 		BricksUndoManager undo = Build.Obj("Undo Manager", root).AddComponent<BricksUndoManager>();
 
 		BuildHUD(root, undo);
+		LevelSceneMinigames.Add(level_id, root);
 		LevelSceneEnd.Add(root);
 		scene.SetActive(true);
 	}
@@ -225,5 +226,6 @@ public static class LevelScene
 		Build.Button("Undo", buttons.transform, undo, "OnUndoClicked", 5f, 5.3f);
 
 		Build.Obj("Time Solution Panel", root).AddComponent<HUDTimeSolutionPanel>();
+		LevelSceneTimed.BuildHUD(root);
 	}
 }

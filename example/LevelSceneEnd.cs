@@ -75,7 +75,7 @@ public static class LevelSceneEnd
 		p = Panel("Defeat Panel", t).transform;
 		logic.m_LoosePanel = p.GetComponent<UIPanel>();
 		Build.Text("Defeat Text", p, "Out of time!", 0f, 2.5f);
-		logic.m_DefeatWindowExtraTimeToBuy = Build.Text("Extra Time", p, "", -0.5f, 1.5f);
+		logic.m_DefeatWindowExtraTimeToBuy = Build.Text("Extra Time To Buy", p, "", -0.5f, 1.5f);
 		logic.m_DefeatWindowExtraTimeCost = Build.Text("Extra Time Cost", p, "", 0.5f, 1.5f);
 		Build.Visible("Extra Time Crystal Symbol", p, 1f, 0f, 1.5f);
 		Build.Button("Buy Extra Time", p, logic, "OnBuyExtraTimeClicked", 0f, 0.5f);

@@ -79,7 +79,7 @@ public class EndOfLevelTests : GameTest
 		TDLevelManager.m_Singleton.Defeat();
 		Host.Wait(1f);
 		Assert.True(Shown("Defeat Text"));
-		Assert.Equal("+60", Text("Extra Time"));
+		Assert.Equal("+60", Text("Extra Time To Buy"));
 		Assert.Equal("3", Text("Extra Time Cost"));
 		float time_left = BricksTimer.m_Singleton.TimeLeft;
 
@@ -103,6 +103,43 @@ public class EndOfLevelTests : GameTest
 		Assert.Equal(time_left + 59f, BricksTimer.m_Singleton.TimeLeft, 0);
 		Restart();
 		Assert.Equal(2, Saved(S.CrystalsAmount));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TimeUp_AwardMultipliedWhenPaid_ContinueGrantsIt()
+	{
+		StartLevel(98003);
+		BricksManaCounter.m_Singleton.AddMana(4);
+		TDLevelManager.m_Singleton.Defeat();
+		Host.Wait(0.5f);
+		Assert.Equal("+4", Text("Time Up Award Amount"));
+		Assert.True(Shown("Time Up Mana Symbol"));
+
+		// x2 for 3 crystals: refused with 2, the price pop-up says so
+		Save(S.CrystalsAmount, 2);
+		Host.Tap("Double Score");
+		Assert.Equal("Not enough crystals. Get more in the shop?", Text("Price PopUp Text"));
+		Host.Tap("Price PopUp No");
+		Assert.Equal(0, Saved(S.ManaAmount));
+		Assert.Equal(2, Saved(S.CrystalsAmount));
+
+		// paid: the award once more now, the buttons gone, the multiplied step a moment later
+		Save(S.CrystalsAmount, 3);
+		Host.Tap("Double Score");
+		Assert.Equal(0, Saved(S.CrystalsAmount));
+		Assert.Equal(4, Saved(S.ManaAmount));
+		Assert.Equal("+8", Text("Time Up Award Amount"));
+		Assert.False(Shown("Double Score"));
+		Assert.False(Shown("Time Up Multiplied Text"));
+		Host.Wait(1.5f);
+		Assert.True(Shown("Time Up Multiplied Text"));
+
+		// continue grants the award and marks the level done
+		Host.Tap("Time Up Continue");
+		Assert.Equal(8, Saved(S.ManaAmount));
+		Assert.True(CampaignManager.GetPointer().GetLevelWithId(98003).IsWon());
+		Assert.Equal("Library", Application.loadedLevelName);
 		Assert.Empty(Engine.Exceptions);
 	}
 
