@@ -163,7 +163,7 @@ public static class LevelScene
 	}
 
 	// built inactive, then woken at once, as a loaded Unity scene is
-	static void BuildLevel(int level_id)
+	public static void BuildLevel(int level_id)
 	{
 		Host.AddServices();
 		GameObject scene = Build.Obj("Level");
@@ -190,6 +190,7 @@ public static class LevelScene
 
 		BuildHUD(root, undo);
 		LevelSceneMinigames.Add(level_id, root);
+		GeneratorScene.Add(level_id, root);
 		LevelSceneEnd.Add(root);
 		scene.SetActive(true);
 	}
