@@ -199,6 +199,7 @@ public static class LevelScene
 		BuildHUD(root, undo);
 		LevelSceneMinigames.Add(level_id, root);
 		GeneratorScene.Add(level_id, root);
+		LevelSceneEnd.Add(root);
 		scene.SetActive(true);
 	}
 
