@@ -70,6 +70,14 @@ public static class Host
 		return null;
 	}
 
+	public static GameObject FindIn(Transform root, string name)
+	{
+		foreach (Transform t in root.GetComponentsInChildren(typeof(Transform), true))
+			if (t.gameObject.name == name)
+				return t.gameObject;
+		return null;
+	}
+
 	public static Vector3 ScreenPoint(GameObject go)
 	{
 		Camera cam = Camera.main;

@@ -26,6 +26,10 @@ public static class LevelSceneMinigames
 		if (s_RewardInfo == null)
 			BuildPrefabs();
 
+		// a minigame has no board to undo or solve
+		foreach (string button in new[] { "Undo", "Solution" })
+			UnityEngine.Object.DestroyImmediate(Host.FindIn(root, button));
+
 		GameObject counter = Build.Obj("Mana Counter", root, 1.5f, 0f, 5.4f);
 		counter.AddComponent<BricksManaCounter>().m_TextSprite = Build.Text("Mana", counter.transform);
 
