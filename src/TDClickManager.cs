@@ -35,7 +35,10 @@ public class TDClickManager : MonoBehaviour
 
 	void Update()
 	{
-		if (Input.GetMouseButtonDown(0))
+		// while the game is paused the touches belong to the pause and pop-up panels
+		if (Time.timeScale == 0f)
+			m_Touch = null;
+		else if (Input.GetMouseButtonDown(0))
 		{
 			m_Touch = new CTouch();
 			m_Touch.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
