@@ -95,7 +95,7 @@ public class CampaignManager : MonoBehaviour
 		return GameSaveManager.GetPointer().GetIntToSave(GameSaveManager.ESavedIntsTypes.ActiveRoomIdx);
 	}
 
-	public string GetRoomSceneName(int room_idx)
+	private string GetRoomSceneName(int room_idx)
 	{
 		return c_RoomScenes[Mathf.Clamp(room_idx, 0, c_RoomScenes.Length - 1)];
 	}

@@ -26,11 +26,6 @@ public class GameMusicManager : MonoBehaviour
 			m_Singleton = null;
 	}
 
-	public bool IsMusicPlaying()
-	{
-		return m_Source.isPlaying;
-	}
-
 	public void ReleaseMusicClip()
 	{
 		m_Source.Stop();
