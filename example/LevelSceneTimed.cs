@@ -17,12 +17,14 @@ public static class LevelSceneTimed
 			}).GetComponent<SolutionShower>();
 		root.Find("Level Manager").GetComponent<TDLevelManager>().m_SolutionShowerPrefab = s_SolutionShowerPrefab;
 
-		// the restart button counts the restarts; the level's game mode enables it
+		// the restart button counts the restarts, and sells three for 5 crystals; the level's game mode enables it
 		UIButton restart = root.Find("HUD Buttons").Find("Restart").GetComponent<UIButton>();
 		Transform tablet = Build.Visible("Restarts Tablet", restart.transform, 0f, 0f, -0.8f).transform;
 		HUDRestartButton restarts = restart.gameObject.AddComponent<HUDRestartButton>();
 		restarts.m_Tablet = tablet;
 		restarts.m_RestartsText = Build.Text("Restarts Left", tablet);
+		restarts.m_RestartsPrice = 5;
+		restarts.m_RestartsToBuy = 3;
 		restart.scriptWithMethodToInvoke = restarts;
 		restart.methodToInvoke = "OnRestartClicked";
 

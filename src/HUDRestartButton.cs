@@ -1,15 +1,16 @@
 using UnityEngine;
 
 // the level's restart button; in the purchasable restarts mode each restart of the board spends one of a limited number,
-// shown on its tablet
-public class HUDRestartButton : MonoBehaviour
+// shown on its tablet; with none left the button buys more for crystals
+public class HUDRestartButton : MonoBehaviour, ConfirmationPopUpListner
 {
 	public static HUDRestartButton m_Singleton = null;
 
 	public Transform m_Tablet;
 	public SpriteText m_RestartsText;
+	public int m_RestartsPrice;
+	public int m_RestartsToBuy;
 
-	private UIButton m_Button;
 	private bool m_PurcheasableRestartsMode = false;
 	private int m_RestartsLeft = 0;
 	private int m_TotalRestartsOnLevel = 0;
@@ -31,7 +32,6 @@ public class HUDRestartButton : MonoBehaviour
 
 	void Start()
 	{
-		m_Button = (UIButton)GetComponent(typeof(UIButton));
 		if (!m_PurcheasableRestartsMode)
 			HUDButtonsManager.SetRendered(m_Tablet, false);
 	}
@@ -40,13 +40,6 @@ public class HUDRestartButton : MonoBehaviour
 	{
 		if (m_Singleton == this)
 			m_Singleton = null;
-	}
-
-	// with no restart left the button can't be used
-	void Update()
-	{
-		if (m_PurcheasableRestartsMode && m_RestartsLeft <= 0)
-			m_Button.controlIsEnabled = false;
 	}
 
 	public void EnablePurcheasableRestartsMode(int start_repeats)
@@ -71,11 +64,35 @@ public class HUDRestartButton : MonoBehaviour
 		if (m_PurcheasableRestartsMode)
 		{
 			if (m_RestartsLeft <= 0)
+			{
+				BuyRestarts();
 				return;
+			}
 			--m_RestartsLeft;
 			UpdateVisualization();
 		}
 		HUDButtonsManager.m_Singleton.OnRestartClicked();
+	}
+
+	// the board restarts on one of the bought restarts
+	private void BuyRestarts()
+	{
+		GameSaveManager save = GameSaveManager.GetPointer();
+		int crystals_count = save.GetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount);
+		if (crystals_count >= m_RestartsPrice)
+		{
+			save.SetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount, crystals_count - m_RestartsPrice);
+			AddRestarts(m_RestartsToBuy);
+			OnRestartClicked();
+		}
+		else
+			ConfirmationPopupPrice.m_Singleton.Display(m_RestartsPrice, false, this);
+	}
+
+	public void OnPopUpFinished(ConfirmationPopUp.EConfirmationPopUpResult result)
+	{
+		if (result == ConfirmationPopUp.EConfirmationPopUpResult.Confirm)
+			OnRestartClicked();
 	}
 
 	private void UpdateVisualization()

@@ -97,7 +97,7 @@ public class TimedTests : GameTest
 		Assert.False(Shown("Time"));
 		Assert.Equal("3", Text("Restarts Left"));
 
-		// each restart spends one; with none left the button can't be used
+		// each restart spends one; with none left and too few crystals the button asks for the price, nothing restarts
 		for (int i = 2; i >= 0; i--)
 		{
 			Shoot(O.TOP, 1);
@@ -106,17 +106,30 @@ public class TimedTests : GameTest
 			Assert.Equal(2, Cannon(O.TOP, 1).Bricks.Count);
 			Assert.Equal(i.ToString(), Text("Restarts Left"));
 		}
+		GameSaveManager save = GameSaveManager.GetPointer();
+		save.SetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount, 4);
 		Shoot(O.TOP, 1);
 		Host.Tap("Restart");
+		Assert.Equal("Not enough crystals. Get more in the shop?", Text("Price PopUp Text"));
+		Host.Tap("Price PopUp No");
+		Host.Wait(0.5f);
 		Assert.Single(Cannon(O.TOP, 1).Bricks);
 		Assert.Equal("0", Text("Restarts Left"));
+		Assert.Equal(4, save.GetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount));
+
+		// with enough it buys three for 5 crystals and restarts on one of them
+		save.SetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount, 6);
+		Host.Tap("Restart");
+		Host.Wait(0.5f);
+		Assert.Equal(2, Cannon(O.TOP, 1).Bricks.Count);
+		Assert.Equal("2", Text("Restarts Left"));
+		Assert.Equal(1, save.GetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount));
 
 		// a solved board adds its restart, "+1" flies to the tablet
-		Host.Tap("Undo");
 		Solve3x3b();
 		Host.Wait(0.3f);
-		Assert.Equal("1", Text("Restarts Left"));
-		Assert.Equal(4, HUDRestartButton.m_Singleton.TotalRestartsOnLevel);
+		Assert.Equal("3", Text("Restarts Left"));
+		Assert.Equal(7, HUDRestartButton.m_Singleton.TotalRestartsOnLevel);
 		Assert.True(Shown("Extra Restarts"));
 		Assert.Equal("+1", Text("Extra Restarts"));
 		Assert.Equal(4, TDLevelManager.m_Singleton.Board.Height);
@@ -126,6 +139,8 @@ public class TimedTests : GameTest
 		Host.Wait(3f);
 		Assert.True(CampaignManager.GetPointer().GetLevelWithId(1003).IsWon());
 		Assert.Empty(Engine.Exceptions);
+		Restart();
+		Assert.Equal(1, GameSaveManager.GetPointer().GetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount));
 	}
 
 	[Fact]
