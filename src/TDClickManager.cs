@@ -35,8 +35,8 @@ public class TDClickManager : MonoBehaviour
 
 	void Update()
 	{
-		// while the game is paused the touches belong to the pause and pop-up panels
-		if (Time.timeScale == 0f)
+		// while the game is paused, or a victory or defeat panel is up, the touches belong to the panels
+		if (Time.timeScale == 0f || (HUDSettingsPanelLogic.m_Singleton != null && HUDSettingsPanelLogic.m_Singleton.MainPanelDisplayed))
 			m_Touch = null;
 		else if (Input.GetMouseButtonDown(0))
 		{

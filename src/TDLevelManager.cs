@@ -119,6 +119,8 @@ public class TDLevelManager : MonoBehaviour
 	public void Defeat()
 	{
 		BricksTimer.m_Singleton.OnDefeat();
+		// the level holds still behind the panel: nothing changes the award it shows
+		PauseGame();
 
 		if (m_CannonManager != null)
 		{
@@ -210,6 +212,7 @@ public class TDLevelManager : MonoBehaviour
 	public void Resurrect()
 	{
 		BricksTimer.m_Singleton.OnRessurect();
+		ResumeGame();
 		if (m_CannonManager != null)
 		{
 			CannonBase[][] cannons = m_CannonManager.GetCannons();

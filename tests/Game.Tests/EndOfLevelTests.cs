@@ -13,7 +13,7 @@ public class EndOfLevelTests : GameTest
 	static void StartLevel(int id)
 	{
 		Host.Load("Level" + id);
-		Host.Wait(3f);
+		Host.Wait(5f);
 	}
 
 	[Fact]
@@ -27,6 +27,11 @@ public class EndOfLevelTests : GameTest
 		Assert.False(Shown("Win Bonus Amount"));
 		Assert.Equal(10, Saved(S.ManaAmount));
 		Assert.True(CampaignManager.GetPointer().GetLevelWithId(1001).IsWon());
+		// behind the panel a cannon takes no touch
+		CannonBase cannon = TDLevelManager.m_Singleton.CannonManager.GetCannons()[0][0];
+		int bricks = cannon.Bricks.Count;
+		Host.Tap("Cannon(Clone)", 1);
+		Assert.Equal(bricks, cannon.Bricks.Count);
 
 		Host.Tap("Win Continue");
 		Assert.Equal("Room1", Application.loadedLevelName);
@@ -100,7 +105,7 @@ public class EndOfLevelTests : GameTest
 		Assert.Equal(2, Saved(S.CrystalsAmount));
 		Assert.Equal(time_left + 61f, BricksTimer.m_Singleton.TimeLeft, 1);
 		Host.Wait(2f);
-		Assert.Equal(time_left + 59f, BricksTimer.m_Singleton.TimeLeft, 0);
+		Assert.Equal(time_left + 59f, BricksTimer.m_Singleton.TimeLeft, 0.2f);
 		Restart();
 		Assert.Equal(2, Saved(S.CrystalsAmount));
 		Assert.Empty(Engine.Exceptions);

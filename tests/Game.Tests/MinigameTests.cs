@@ -187,6 +187,14 @@ public class MinigameTests : GameTest
 		Assert.Equal("0:00", Host.Find("Time").GetComponent<SpriteText>().Text);
 		Assert.Equal(1, GameSaveManager.GetPointer().GetIntToSave(GameSaveManager.ESavedIntsTypes.DefeatsInARow));
 		Assert.Equal(n / 2 + (n - 1) / 3, Mana);
+
+		// behind the time-up panel a tap takes nothing; continue grants the "+N" the panel shows
+		Tap(All<Mach3MinigameStar>().First(s => SameColourNeighbours(s).Length > 0).m_Sprite.gameObject);
+		Host.Wait(1f);
+		Assert.Equal(n / 2 + (n - 1) / 3, Mana);
+		Assert.Equal("+" + Mana, Host.Find("Time Up Award Amount").GetComponent<SpriteText>().Text);
+		Host.Tap("Time Up Continue");
+		Assert.Equal(n / 2 + (n - 1) / 3, GameSaveManager.GetPointer().GetIntToSave(GameSaveManager.ESavedIntsTypes.ManaAmount));
 		Assert.Empty(Engine.Exceptions);
 	}
 
