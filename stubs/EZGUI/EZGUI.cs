@@ -122,7 +122,7 @@ public abstract class UIPanelBase : MonoBehaviour
 			gameObject.SetActive(true);
 	}
 
-	// false when this object or a parent is a dismissed panel
+	// false when this object or a parent is a dismissed panel, or the object is not drawn
 	public static bool IsOnScreen(GameObject go)
 	{
 		for (Transform t = go.transform; t != null; t = t.parent)
@@ -131,7 +131,7 @@ public abstract class UIPanelBase : MonoBehaviour
 			if (p != null && !p.m_Shown)
 				return false;
 		}
-		return go.activeInHierarchy;
+		return go.activeInHierarchy && (go.renderer == null || go.renderer.enabled);
 	}
 }
 

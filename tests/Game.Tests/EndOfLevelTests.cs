@@ -131,6 +131,9 @@ public class EndOfLevelTests : GameTest
 		Assert.Equal(4, Saved(S.ManaAmount));
 		Assert.Equal("+8", Text("Time Up Award Amount"));
 		Assert.False(Shown("Double Score"));
+		Save(S.CrystalsAmount, 3);
+		Host.Tap("Double Score");
+		Assert.Equal(3, Saved(S.CrystalsAmount));
 		Assert.False(Shown("Time Up Multiplied Text"));
 		Host.Wait(1.5f);
 		Assert.True(Shown("Time Up Multiplied Text"));

@@ -27,6 +27,7 @@ public class MapTests : GameTest
 		CampaignManager.GetPointer().SetIsWonForLevel(1001, true);
 		Save.SetIntToSave(GameSaveManager.ESavedIntsTypes.ManaAmount, 7);
 		Host.Load("Room1");
+		Host.Wait(1.2f);
 		Assert.True(OnScreen("Hut 1001 Won"));
 		Assert.False(OnScreen("Hut 1003"));
 
@@ -49,6 +50,7 @@ public class MapTests : GameTest
 		Save.SetIntToSave(GameSaveManager.ESavedIntsTypes.ManaAmount, 3);
 		Save.SetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount, 5);
 		Host.Load("Room1");
+		Host.Wait(1.2f);
 		Host.Tap("Hut 1002");
 		Assert.Equal(Color.red, Host.Find("Level Mana Cost").GetComponent<SpriteText>().Color);
 		Host.Tap("Level Play");
@@ -89,6 +91,11 @@ public class MapTests : GameTest
 		Assert.True(OnScreen("Crystal Speed Up"));
 		Assert.Contains(Text("Crystal Next Charge"), new[] { "10:00", "9:59" });
 
+		// speed-up: refused without the crystals
+		Host.Tap("Crystal Speed Up");
+		Assert.Equal("Not enough crystals. Get more in the shop?", Text("Price PopUp Text"));
+		Host.Tap("Price PopUp No");
+
 		// one interval later, as the saved date says
 		GameSaveManager.PeriodicTimerData data = Save.GetPeriodicTimerData(EPeriodicTimers.Room1_Crystal1);
 		DateTime full = PeriodicFeatureTimer.ToDateTime(data.next_full_charged_date, data.next_full_charged_time) - TimeSpan.FromMinutes(10);
@@ -98,10 +105,8 @@ public class MapTests : GameTest
 		Assert.True(Enabled("Crystal Play"));
 		Assert.Equal(1, Host.Find("Hut 1005").GetComponent<MomCrystalHut>().Timer.GetNumCharges());
 
-		// speed-up: refused without the crystals, fills every charge for them
-		Host.Tap("Crystal Speed Up");
-		Assert.Equal("Not enough crystals. Get more in the shop?", Text("Price PopUp Text"));
-		Host.Tap("Price PopUp No");
+		// with no charge left, the speed-up fills every charge for the crystals
+		Host.Tap("Crystal Play");
 		Save.SetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount, 6);
 		Host.Load("Room1");
 		Host.Tap("Hut 1005");
@@ -116,6 +121,7 @@ public class MapTests : GameTest
 		Save.SetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount, 12);
 		Save.SetIntToSave(GameSaveManager.ESavedIntsTypes.ManaAmount, 50);
 		Host.Load("Library");
+		Host.Wait(1.2f);
 		Assert.Equal("10", Text("Hut 98001 Price"));
 		Assert.Equal(Color.red, Host.Find("Hut 98002 Price").GetComponent<SpriteText>().Color);
 
