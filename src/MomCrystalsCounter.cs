@@ -20,9 +20,9 @@ public class MomCrystalsCounter : MonoBehaviour
 		{
 			m_NumCrystals = value;
 			UpdateText();
-			NotifyListnersAboutChange();
 
 			GameSaveManager.GetPointer().SetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount, m_NumCrystals);
+			NotifyListnersAboutChange();
 		}
 	}
 	//===========================================================
@@ -83,5 +83,6 @@ public class MomCrystalsCounter : MonoBehaviour
 	{
 		m_NumCrystals = (int)GameSaveManager.GetPointer().GetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount);
 		UpdateText();
+		NotifyListnersAboutChange();
 	}
 }

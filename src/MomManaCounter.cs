@@ -16,8 +16,8 @@ public class MomManaCounter : MonoBehaviour
         {
             m_NumMana = value;
             UpdateText();
-            NotifyListnersAboutChange();
             GameSaveManager.GetPointer().SetIntToSave(GameSaveManager.ESavedIntsTypes.ManaAmount, m_NumMana);
+            NotifyListnersAboutChange();
         } 
     }
 
@@ -82,5 +82,6 @@ public class MomManaCounter : MonoBehaviour
     {
         m_NumMana = GameSaveManager.GetPointer().GetIntToSave(GameSaveManager.ESavedIntsTypes.ManaAmount);
         UpdateText();
+        NotifyListnersAboutChange();
     }
 }

@@ -150,6 +150,21 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
+	public void PriceTagsFollowTheCounters()
+	{
+		Save.SetIntToSave(GameSaveManager.ESavedIntsTypes.CrystalsAmount, 20);
+		Save.SetIntToSave(GameSaveManager.ESavedIntsTypes.ManaAmount, 95);
+		Host.Load("Library");
+		Host.Wait(1.2f);
+		Host.Tap("Hut 98001");
+		Host.Tap("Unlock Buy");
+		Assert.Equal(Color.red, Host.Find("Hut 98003 Price").GetComponent<SpriteText>().Color);
+		Host.Tap("Shop Button");
+		Host.Tap("Buy 50 Mana");
+		Assert.Equal(Color.green, Host.Find("Hut 98002 Price").GetComponent<SpriteText>().Color);
+	}
+
+	[Fact]
 	public void MapButtons()
 	{
 		Host.Load("Room1");
