@@ -218,7 +218,9 @@ public static class LevelScene
 		counter_obj.AddComponent<BricksPuzzleCounter>().m_TextSprite = Build.Text("Puzzles", counter_obj.transform);
 
 		GameObject popup_obj = Build.Obj("Success Popup", root, 0f, 5f, 0f);
-		popup_obj.AddComponent<UIPanel>().m_Shown = false;
+		UIPanel popup_panel = popup_obj.AddComponent<UIPanel>();
+		popup_panel.m_Shown = false;
+		popup_panel.m_HideAfter = 1f;
 		popup_obj.AddComponent<DelayedPlaySound>();
 		BricksSuccessPopup popup = popup_obj.AddComponent<BricksSuccessPopup>();
 		Transform p = popup_obj.transform;

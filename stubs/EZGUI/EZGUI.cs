@@ -107,7 +107,10 @@ public abstract class UIPanelBase : MonoBehaviour
 {
 	public bool m_Shown = true;
 	public float m_TransitionTime = 0.5f;
+	// > 0: a BringIn's transition takes the panel out again this many seconds after it starts
+	public float m_HideAfter = 0f;
 	float m_TransitionEnd = -1f;
+	float m_HideAt = -1f;
 
 	public bool IsTransitioning { get { return Time.realtimeSinceStartup < m_TransitionEnd; } }
 	public bool IsShown { get { return m_Shown && gameObject.activeInHierarchy; } }
@@ -120,6 +123,16 @@ public abstract class UIPanelBase : MonoBehaviour
 		m_Shown = mode == UIPanelManager.SHOW_MODE.BringInForward || mode == UIPanelManager.SHOW_MODE.BringInBack;
 		if (m_Shown)
 			gameObject.SetActive(true);
+		m_HideAt = m_Shown && m_HideAfter > 0f ? Time.realtimeSinceStartup + m_HideAfter : -1f;
+	}
+
+	void Update()
+	{
+		if (m_HideAt >= 0f && Time.realtimeSinceStartup >= m_HideAt)
+		{
+			m_HideAt = -1f;
+			m_Shown = false;
+		}
 	}
 
 	// false when this object or a parent is a dismissed panel, or the object is not drawn

@@ -24,10 +24,10 @@ public class LevelTests : GameTest
 	}
 
 	// cannons are made side by side (LEFT, RIGHT, TOP, BOTTOM lines, then the universal one), slots row by row
-	void Shoot(O orient, int line)
+	void Shoot(O orient, int line, float wait = 1.5f)
 	{
 		Host.Tap("Cannon(Clone)", (int)orient * m_Size + line + 1);
-		Host.Wait(1.5f);
+		Host.Wait(wait);
 	}
 
 	void TapSlot(int x, int z)
@@ -55,7 +55,7 @@ public class LevelTests : GameTest
 		Shoot(O.LEFT, 0);
 		Shoot(O.BOTTOM, 2);
 		Shoot(O.BOTTOM, 2);
-		Shoot(O.BOTTOM, 1);
+		Shoot(O.BOTTOM, 1, 0.5f);
 
 		Assert.Contains(Host.Shown(), go => go.name == "Success Text" && go.GetComponent<SpriteText>().Text == "Solved!");
 		Host.Wait(2f);

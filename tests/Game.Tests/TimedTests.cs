@@ -52,6 +52,7 @@ public class TimedTests : GameTest
 		Assert.Equal(3, TDLevelManager.m_Singleton.Board.Width);
 
 		Host.Wait(5f);
+		Assert.False(Shown("Success Text"));
 		Play((O.LEFT, 2), (O.BOTTOM, 1), (O.BOTTOM, 1), (O.RIGHT, 0), (O.LEFT, 0), (O.RIGHT, 1), (O.BOTTOM, 2), (O.BOTTOM, 2));
 		Host.Wait(3f);
 		Assert.True(CampaignManager.GetPointer().GetLevelWithId(1002).IsWon());
