@@ -1,6 +1,6 @@
 // The developer's level-generator scene "Generator": a level scene whose level manager generates its boards from
-// the params an inspector would hold (here params_3x3's values), with the new-board and save buttons; and the mana
-// counter of the levels of generated puzzles.
+// the params an inspector would hold (here a 3x3 board of green, red and any bricks, at most one none brick), with
+// the new-board and save buttons; and the mana counter of the levels of generated puzzles.
 using System.IO;
 using UnityEngine;
 

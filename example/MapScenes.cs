@@ -237,7 +237,7 @@ public static class MapScenes
 		MomMinigameHut hut = go.AddComponent<MomMinigameHut>();
 		hut.m_LevelId = level_id;
 		hut.m_DateSaveInt = c_MinigameDates[level_id];
-		hut.m_TimeSaveInt = c_MinigameDates[level_id] + 1;
+		hut.m_TimeSaveInt = (GameSaveManager.ESavedIntsTypes)System.Enum.Parse(typeof(GameSaveManager.ESavedIntsTypes), hut.m_DateSaveInt.ToString().Replace("_Date", "_Time"));
 		hut.m_UseIntervalInMinutes = 30;
 		hut.m_Button = HutButton(go, hut);
 		hut.m_Visualization = go.transform;
