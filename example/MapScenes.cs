@@ -228,13 +228,13 @@ public static class MapScenes
 		hut.m_BlinkEffect = Build.Visible("Hut " + level_id + " Glow", go.transform).AddComponent<BlinkAlphaEffect>();
 	}
 
-	// the hut's art is its button; the price tablet and the window decoration stand beside it
+	// the hut stands at its place, its art (its button) on it; the price tablet and the window decoration stand beside it
 	static void BuildMinigameHut(Transform root, CampaignLvl lvl, float x)
 	{
 		int level_id = lvl.m_LevelId;
-		GameObject go = Build.Visible("Hut " + level_id, root, x, 0f, 1f);
+		MomMinigameHut hut = Build.Obj("Hut " + level_id + " Place", root, x, 0f, 1f).AddComponent<MomMinigameHut>();
+		GameObject go = Build.Sprite("Hut " + level_id, hut.transform).gameObject;
 		go.AddComponent<BoxCollider>();
-		MomMinigameHut hut = go.AddComponent<MomMinigameHut>();
 		hut.m_LevelId = level_id;
 		hut.m_DateSaveInt = c_MinigameDates[level_id];
 		hut.m_TimeSaveInt = c_MinigameDates[level_id] + 1;

@@ -1,6 +1,7 @@
 // The map scenes' scripted parts, as a Unity scene holds them: the room's animation sequences (a hut's button shown
-// once the level before it is won; the room's last level won: the room cleared and the way to the next room; in the
-// Library a minigame shown, then unlocked) and the tutorials with their tap pointer. MapScenes' room builder calls Add.
+// once the level before it is won; a rune flown to the emblem once its level is won, and one of them to be won again;
+// the room's last level won: the room cleared and the way to the next room; in the Library a minigame shown, then
+// unlocked, and another one brought in) and the tutorials with their tap pointer. MapScenes' room builder calls Add.
 using UnityEngine;
 using Cond = ASActionBase.ASActionBase_start_time_cond;
 
@@ -26,8 +27,9 @@ public static class MapScenesAnims
 		if (is_library)
 		{
 			anims.m_PlayedAnimsSaveInt = GameSaveManager.ESavedIntsTypes.LibraryAnims;
-			MomMinigameHut minigame = Hut<MomMinigameHut>(root, 98001);
+			MomMinigameHut minigame = root.Find("Hut 98001 Place").GetComponent<MomMinigameHut>();
 			AddMinigameAnims(anims, minigame);
+			AddMinigameSpecialAnim(anims, root, root.Find("Hut 98003 Place").GetComponent<MomMinigameHut>());
 			HutTutorial(tutorials, "Minigame Tutorial", minigame.transform, 98001, GameSaveManager.ESavedIntsTypes.Roo2_Minigame_Tutorial_Displayed, "minigame_tutorial_id").m_TextPos = TapPointer.EMessagePinPos.Top;
 			return;
 		}
@@ -44,6 +46,9 @@ public static class MapScenesAnims
 				last = hut;
 		}
 		AddRoomClearedAnim(anims, root, last, room_idx);
+		// (the room's emblem is its last hut)
+		if (last.IsEmblemLevel())
+			AddRuneAnims(anims, root, last);
 
 		if (room_idx == 0)
 		{
@@ -129,13 +134,16 @@ public static class MapScenesAnims
 		MarkPlayed(anim, anim.m_ShowAction);
 	}
 
-	// the last hut shakes and sparkles, crystals are given, the camera goes to the room's exit, and on to the next room
-	// (after Room2, the last room, the main menu with the finished game's info)
+	// the last hut shakes and sparkles, crystals are given, the room's exit shows and opens, the cloud drifting over it
+	// is blown away, the camera goes to the exit, and on to the next room (after Room2, the last room, the main menu
+	// with the finished game's info)
 	static void AddRoomClearedAnim(RoomsAnimManager anims, Transform root, MoMHut last, int room_idx)
 	{
 		ASAnimation anim = Sequence<ASAnimation>(anims, "Room Cleared", last.m_LevelId, 0);
 		PackedSprite exit = Build.Sprite("Room Exit", root, 6f, 2f);
 		exit.renderer.enabled = false;
+		MoverXYZ cloud = Build.Visible("Exit Cloud", root, 6f, 0f, 2f).AddComponent<MoverXYZ>();
+		cloud.m_Speed = new Vector3(0.1f, 0f, 0f);
 
 		ASActionShakeObject shake = Action<ASActionShakeObject>(anim, Cond.since_anim_start, 0.5f, null);
 		shake.m_ObjectToShake = last.transform;
@@ -148,6 +156,12 @@ public static class MapScenesAnims
 		fade.m_SpriteToManipulate = exit;
 		fade.m_EnableSprRendOnStart = true;
 		fade.m_AlphaAnimation = new[] { new ScalarInterpolator_point { val = 0f, t = 0f }, new ScalarInterpolator_point { val = 1f, t = 1f } };
+		Action<ASActionPlaySpriteAnim>(anim, Cond.since_action_end, 0f, fade).m_SpriteToManipulate = exit;
+		ASActionDisableMover stop = Action<ASActionDisableMover>(anim, Cond.since_action_start, 0f, fade);
+		stop.m_MoverToDisable = cloud;
+		ASActionMoveWithSpeed blow = Action<ASActionMoveWithSpeed>(anim, Cond.since_action_end, 0f, stop);
+		blow.m_ObjectToManipulate = cloud.transform;
+		Action<ASActionDisableTransform>(anim, Cond.since_action_end, 0f, blow).m_ObjToDisable = cloud.gameObject;
 		ASActionMoveCamera camera = Action<ASActionMoveCamera>(anim, Cond.since_action_start, 0f, fade);
 		camera.m_MoveToPlace = exit.transform;
 		camera.m_ZoomMax = 1.5f;
@@ -175,5 +189,83 @@ public static class MapScenesAnims
 		unlock.m_HideAction = Action<ASActionShow>(unlock, Cond.since_action_start, 0f, unlock.m_SpawnAction);
 		unlock.m_HideAction.m_Show = false;
 		MarkPlayed(unlock, unlock.m_HideAction);
+	}
+
+	// each rune flies from its level's hut to the emblem once its level is won; once all are won, a visit with nothing
+	// else to play destroys one of their huts and shows it again: its level is to be won again, and its rune to fly again
+	static void AddRuneAnims(RoomsAnimManager anims, Transform root, MoMHut emblem)
+	{
+		int n = emblem.m_Runes.Length;
+		MoMHut[] huts = new MoMHut[n];
+		ParticleSystem[] particles = new ParticleSystem[n];
+		RoomsAnimManagerStartCondition[] rune_anims = new RoomsAnimManagerStartCondition[n];
+		Transform[] runes = new Transform[n];
+		for (int i = 0; i < n; i++)
+		{
+			int id = emblem.m_Runes[i].m_LevelToWin;
+			huts[i] = Hut<MoMHut>(root, id);
+			particles[i] = Build.Obj("Hut " + id + " Destroyed", huts[i].transform).AddComponent<ParticleSystem>();
+			runes[i] = emblem.m_Runes[i].m_Rune;
+			ASAnimation anim = Sequence<ASAnimation>(anims, "Rune " + id, id, 0);
+			rune_anims[i] = anim.transform.parent.GetComponent<RoomsAnimManagerStartCondition>();
+			ASActionObjectServer_RuneById icon = anim.gameObject.AddComponent<ASActionObjectServer_RuneById>();
+			icon.m_RunePlace = huts[i].transform;
+			icon.m_LevelId = id;
+			ASActionShow hide = Action<ASActionShow>(anim, Cond.since_anim_start, 0f, null);
+			hide.m_ObjectToManipulate = runes[i];
+			hide.m_Show = false;
+			ASActionMoveAndShrink fly = Action<ASActionMoveAndShrink>(anim, Cond.since_anim_start, 0.2f, null);
+			fly.m_SpriteToManipulate_server = icon;
+			fly.m_MovePlace = runes[i];
+			fly.m_MoveTime = 0.6f;
+			fly.m_EnableRendOnStart = true;
+			fly.m_DisableRendOnEnd = true;
+			ASActionShow show = Action<ASActionShow>(anim, Cond.since_action_end, 0f, fly);
+			show.m_ObjectToManipulate = runes[i];
+			Action<ASActionManipulateEmblem>(anim, Cond.since_action_end, 0f, show).m_HutToManipulate = emblem;
+			MarkPlayed(anim, show);
+		}
+
+		// (last: it plays only if no other sequence started this visit)
+		ASAnimationRestartLevel restart = Sequence<ASAnimationRestartLevel>(anims, "Restart Level", huts[n - 1].m_LevelId, 0);
+		restart.m_PossibleHutToBeRestarted = huts;
+		restart.m_CorrespondingDestroyParticles = particles;
+		restart.m_CorrespondingShowRuneAnims = rune_anims;
+		restart.m_CorrespondingShowRunes = runes;
+		restart.m_ShakeAction = Action<ASActionShakeObject>(restart, Cond.since_anim_start, 0.5f, null);
+		restart.m_StartDestroyParticlesAction = Action<ASActionStartParticles>(restart, Cond.since_action_end, 0f, restart.m_ShakeAction);
+		restart.m_HideRuneAction = Action<ASActionShow>(restart, Cond.since_action_start, 0f, restart.m_StartDestroyParticlesAction);
+		restart.m_HideRuneAction.m_Show = false;
+		restart.m_ShowAction = Action<ASActionShowMomButtonWithAnim>(restart, Cond.since_action_start, 0f, restart.m_StartDestroyParticlesAction);
+		MarkPlayed(restart, restart.m_ShowAction);
+	}
+
+	// a minigame comes in to a looped sound (first visit): it fades in, goes to the centre shrunk, waits there, goes to
+	// its place, and is made available
+	static void AddMinigameSpecialAnim(RoomsAnimManager anims, Transform root, MomMinigameHut hut)
+	{
+		ASAnimationShowMinigameSpecial show = Sequence<ASAnimationShowMinigameSpecial>(anims, "Bring " + hut.name, 0, 0);
+		show.m_MinigameToShow = hut;
+		ASActionHideMinigameHut hide = Action<ASActionHideMinigameHut>(show, Cond.since_anim_start, 0f, null);
+		hide.m_HutToHide = hut;
+		show.m_FadeInAction = Action<ASActionFadeSprite>(show, Cond.since_action_end, 0.2f, hide);
+		show.m_FadeInAction.m_EnableSprRendOnStart = true;
+		show.m_FadeInAction.m_AlphaAnimation = new[] { new ScalarInterpolator_point { val = 0f, t = 0f }, new ScalarInterpolator_point { val = 1f, t = 0.5f } };
+		ASActionPlayLoopedSound sound = Action<ASActionPlayLoopedSound>(show, Cond.since_action_start, 0f, show.m_FadeInAction);
+		sound.m_SoundToPlay = Build.Clip("Minigame Comes");
+		sound.m_FinishAfterTime = 10f;
+		show.m_MoveAndShrinkToCenter = Action<ASActionMoveAndShrink>(show, Cond.since_action_end, 0f, show.m_FadeInAction);
+		show.m_MoveAndShrinkToCenter.m_MovePlace = Build.Obj("Library Centre", root).transform;
+		show.m_MoveAndShrinkToCenter.m_ShrinkToSizeMultipl = 0.5f;
+		ASActionNOP pause = Action<ASActionNOP>(show, Cond.since_action_end, 0f, show.m_MoveAndShrinkToCenter);
+		pause.m_TimeTillEnd = 0.5f;
+		show.m_MoveAndShrinkToPlace = Action<ASActionMoveAndShrink>(show, Cond.since_action_end, 0f, pause);
+		show.m_MoveAndShrinkToPlace.m_ShrinkToSizeMultipl = 1f;
+		show.m_MoveAndShrinkToPlace.m_ShringMulIsAbsoluteSize = true;
+		Action<ASActionFinishAllLoopedSounds>(show, Cond.since_action_end, 0f, show.m_MoveAndShrinkToPlace);
+		ASActionShowMinigameButtonWithAnim ready = Action<ASActionShowMinigameButtonWithAnim>(show, Cond.since_action_end, 0f, show.m_MoveAndShrinkToPlace);
+		ready.m_HutToShow = hut;
+		ready.m_GrowTime = 0f;
+		MarkPlayed(show, ready);
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -59,12 +60,37 @@ public class RoomAnimTests : GameTest
 		Assert.Equal(1f, hut.transform.localScale.x);
 		Assert.True(hut.GetComponent<UIButton>().controlIsEnabled);
 		Assert.True(RoomsAnimManager.m_Singleton.AreAnimsFinished());
-		Assert.Equal(1, Save.GetIntToSave(GameSaveManager.ESavedIntsTypes.RoomAnims1));
+		// (the sequences of hut 1002 and of 1001's rune)
+		Assert.Equal(1 | 1 << 4, Save.GetIntToSave(GameSaveManager.ESavedIntsTypes.RoomAnims1));
 
 		Restart();
 		Host.Load("Room1");
 		Assert.True(Host.Find("Hut 1002").renderer.enabled);
 		Assert.Equal(0, RoomsAnimManager.m_Singleton.NumAnimsStartedThisVisit);
+	}
+
+	static List<CampaignLvl> NotWonRuneLevels()
+	{
+		return CampaignManager.GetPointer().GetLevelsInRoom(0).FindAll(l => l.m_RuneToWinIdx > 0 && !l.IsWon());
+	}
+
+	[Fact]
+	public void AVisitWithNothingElseToPlayRestartsAWonLevelWhoseRuneFliesAgainWhenWon()
+	{
+		Win(1001, 1002, 1003);
+		Host.Load("Room1");
+		Host.Wait(2f);
+		Assert.Empty(NotWonRuneLevels());
+		Host.Load("Room1");
+		Host.Wait(2f);
+		Restart();
+		CampaignLvl lvl = Assert.Single(NotWonRuneLevels());
+
+		Win(lvl.m_LevelId);
+		Host.Load("Room1");
+		Host.Wait(0.5f);
+		Assert.True(Shown("Rune Icon " + lvl.m_RuneToWinIdx + " Sprite"));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
