@@ -143,6 +143,8 @@ public static class Host
 				Show();
 				return true;
 			case "load":
+				if (parts.Length < 2)
+					break;
 				Load(parts[1]);
 				return true;
 		}

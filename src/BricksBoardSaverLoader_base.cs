@@ -206,7 +206,7 @@ public class BricksBoardSaverLoader_base {
 		}
 
 		// when done reading, move the text cursor again
-		m_FileIdx = right + 1 + 2; // 2 == number of "\r\n" + 1
+		m_FileIdx = right + 1; // the line end before the next name is trimmed off with it
 		return true;
 	}
 

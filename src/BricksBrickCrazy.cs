@@ -190,7 +190,7 @@ public class BricksBrickCrazy : BricksBrick
 
 	void UpdateWaitingForParticles()
 	{
-		if(m_FlipEffectParticles.particleCount == 0)
+		if(m_FlipEffectParticles == null || m_FlipEffectParticles.particleCount == 0)
 		{
 			
 			//And then kill self

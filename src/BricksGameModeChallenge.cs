@@ -61,6 +61,8 @@ public class BricksGameModeChallenge : BricksGameModeBase {
 				}
 			}
 		}
+		else
+			m_CurrPuzzleRepetitionIdx = 0;
 		
 		m_CurrLevelFile = m_ModeDefExact.m_Puzzles[m_CurrPuzzleIdx].m_PuzzleLevelFile;
 		

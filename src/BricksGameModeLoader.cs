@@ -622,7 +622,7 @@ public class BricksGameModeLoader
             return false;
         }
 
-        return float.TryParse(str_val, out val);
+        return float.TryParse(str_val, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out val);
     }
 
     private bool GetNodeVal(string expected_name, ref string val)

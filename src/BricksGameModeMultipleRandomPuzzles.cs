@@ -92,6 +92,10 @@ public class BricksGameModeMultipleRandomPuzzles : BricksGameModeBase
 				}
 			}
 		}
+		else
+		{
+			m_CurrPuzzleRepetitionIdx = 0;
+		}
 		
 		m_CurrLevelFile = m_ModeDefExact.m_Puzzles[m_CurrPuzzleIdx].m_PuzzleLevelFile;
 

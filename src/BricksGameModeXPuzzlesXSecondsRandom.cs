@@ -98,6 +98,10 @@ public class BricksGameModeXPuzzlesXSecondsRandom : BricksGameModeBase
 				}
 			}
 		}
+		else
+		{
+			m_CurrPuzzleRepetitionIdx = 0;
+		}
 		
 		m_CurrLevelFile = m_ModeDefExact.m_Puzzles[m_CurrPuzzleIdx].m_PuzzleLevelFile;
 

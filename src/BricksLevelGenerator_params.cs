@@ -149,7 +149,7 @@ public class BricksLevelGenerator_params
     
     public void SuffleSpecialFurriesAmounts(int total_shots_num)
 	{
-		m_NoneBricksNum = UnityEngine.Random.Range(m_NoneBricksMin,m_NoneBricksMax);
+		m_NoneBricksNum = UnityEngine.Random.Range(m_NoneBricksMin,m_NoneBricksMax+1);
 		total_shots_num -= m_NoneBricksNum;
 		
 		SuffleSpecialPool(m_PoolUniversalSpecialFurries);
@@ -375,6 +375,7 @@ public class BricksLevelGenerator_params
 			int insert_index = UnityEngine.Random.Range(0,start_index);
 			
             m_ShootQueue.Insert(insert_index, new BricksLevelGenerator_params_shoot(BricksLevelGenerator_params.EShotType.Wizzard));
+			curr_wiz_num++;
 
 			needed_amount--;
 		}

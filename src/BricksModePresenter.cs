@@ -57,6 +57,7 @@ public class BricksModePresenter : MonoBehaviour
 		to_add.item = item;
 		to_add.initial_place = item.transform.position;
 		to_add.initial_size = item.transform.localScale;
+		to_add.center_pivot_offset = center_pivot_offset;
 
 		bool added = false;
 		for (int i = 0; i < m_ItemsToPresent.Count; i++)

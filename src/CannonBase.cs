@@ -496,11 +496,11 @@ public class CannonBase : IClickableObject
 
   public bool PerformCachedShot(Vector2 touch_pos)
   {
-    if (!CanShootBrick(true))
+    if (m_ShootOrient == EShootOrientation.UNIVERSAL)
     {
       return false;
     }
-    if (m_ShootOrient == EShootOrientation.UNIVERSAL)
+    if (!CanShootBrick(true))
     {
       return false;
     }
@@ -1006,7 +1006,7 @@ public class CannonBase : IClickableObject
   {
     float true_scale_factor = m_OriginalHullSize.x * scale_factor;
     m_BoxCollider.size = new Vector3(true_scale_factor, m_OriginalHullSize.y, m_OriginalHullSize.z);
-    float to_move_x = true_scale_factor - m_OriginalHullSize.x;
+    float to_move_x = (true_scale_factor - m_OriginalHullSize.x) * 0.5f;
     m_BoxCollider.center = new Vector3(m_OriginalHullCenterPos.x + to_move_x, m_OriginalHullCenterPos.y, m_OriginalHullCenterPos.z);
   }
 
@@ -1014,7 +1014,7 @@ public class CannonBase : IClickableObject
   {
     float true_scale_factor = m_OriginalHullSize.x * scale_factor;
     m_BoxCollider.size = new Vector3(true_scale_factor, m_OriginalHullSize.y, m_OriginalHullSize.z);
-    float to_move_x = true_scale_factor - m_OriginalHullSize.x;
+    float to_move_x = (true_scale_factor - m_OriginalHullSize.x) * 0.5f;
     m_BoxCollider.center = new Vector3(m_OriginalHullCenterPos.x - to_move_x, m_OriginalHullCenterPos.y, m_OriginalHullCenterPos.z);
   }
 

@@ -117,6 +117,9 @@ public class CatchStarStar : MonoBehaviour
 
     public void OnTriggerEnter(Collider collider)
     {
+        if (m_State == EState.WaitingForParticles)
+            return;
+
         CatchStarFurry collided_furry = (CatchStarFurry)collider.gameObject.GetComponent(typeof(CatchStarFurry));
         if (collided_furry == null)
             return;

@@ -59,7 +59,8 @@ public class CatchStarStarsGenerator : MonoBehaviour
 		{
             GenerateNewStar();
 
-            m_TimeTillNextGen = Random.Range(0.9f * m_GenInterval, 1.1f * m_GenInterval);
+            float interval = m_GenInterval - GetGameTimeRatio() * m_GenIntervalDecOverTime;
+            m_TimeTillNextGen = Random.Range(0.9f * interval, 1.1f * interval);
 		}
     }
 

@@ -83,6 +83,7 @@ public class MomMinigameHut : MomHutBase
             }
 
             HUDButtonsManager.SetRendered(m_Visualization.transform, true);
+            this.enabled = true;
             SetButtonClickableInternal(true);
             m_BlinkEffect.EnableAndShow();
         }

@@ -122,6 +122,25 @@ public class GeneratorTests : GameTest, IDisposable
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// the shot queue: from each wizard on, at least as many normal shots are left as there are wizards
+	[Fact]
+	public void ShotQueue_LeavesNormalShotsAfterEachWizard()
+	{
+		Host.Load("Generator");
+		BricksLevelGenerator_params gen = new BricksLevelGenerator_params { m_MaxSpecialFurriesNum = 3, m_NumWizardsMin = 3, m_NumWizardsMax = 3 };
+		gen.Initialize();
+		UnityEngine.Random.seed = 5;
+		for (int i = 0; i < 20; i++)
+		{
+			gen.SuffleSpecialFurriesAmounts(4);
+			var queue = gen.ShootQueue;
+			for (int p = 0; p < queue.Count; p++)
+				if (queue[p].tpe == BricksLevelGenerator_params.EShotType.Wizzard)
+					Assert.True(queue.Skip(p).Count(s => s.tpe == BricksLevelGenerator_params.EShotType.Normal) >=
+						queue.Skip(p).Count(s => s.tpe == BricksLevelGenerator_params.EShotType.Wizzard));
+		}
+	}
+
 	[Fact]
 	public void SaveButtons_WriteBoardAndParamsThatLoadBack()
 	{
@@ -159,7 +178,7 @@ public class GeneratorTests : GameTest, IDisposable
 	public void GenerationFails_PlayerGoesBackToTheRoom()
 	{
 		const string no_board = "Params(1)\r\nBoardSize(4x4)\r\nAnyBrickProb(1)\r\nGreenBrickProb(1)\r\nBlueBrickProb(1)\r\nRedBrickProb(1)\r\n" +
-			"MaxSpecialFurries(0)\r\nMaxSpecialWebFurries(0)\r\nNoneBricksMin(16)\r\nNoneBricksMax(17)\r\nCrazyMin(0)\r\nCrazyMax(0)\r\n" +
+			"MaxSpecialFurries(0)\r\nMaxSpecialWebFurries(0)\r\nNoneBricksMin(16)\r\nNoneBricksMax(16)\r\nCrazyMin(0)\r\nCrazyMax(0)\r\n" +
 			"FlippersMin(0)\r\nFlippersMax(0)\r\nRoundersMin(0)\r\nRoundersMax(0)\r\nWizzardsMin(0)\r\nWizzardsMax(0)\r\n" +
 			"WizzardsNoneMin(0)\r\nWizzardsNoneMax(0)\r\nNinjasMin(0)\r\nNinjasMax(0)\r\n";
 		UnityEngine.Random.seed = 5;
@@ -219,6 +238,22 @@ public class GeneratorTests : GameTest, IDisposable
 		Assert.Equal(1, GameSaveManager.GetPointer().GetIntToSave(GameSaveManager.ESavedIntsTypes.DefeatsInARow));
 		Assert.False(CampaignManager.GetPointer().GetLevelWithId(1005).IsWon());
 		Assert.Empty(Engine.Exceptions);
+	}
+
+	// a first puzzle that repeats without end gives its mana and extra time at each solve too
+	[Fact]
+	public void Level1005_EndlessFirstPuzzle_RewardsEachSolve()
+	{
+		CampaignManager.GetPointer().GetLevelWithId(1005).m_GameModeFile = new TextAsset("mode = multiple_random_puzzles;\nstart_time = 90;\n" +
+			"level_file = params/params_2x2;\nextra_time = 5;\nnum_repetitions = -1;\nmana_reward = 1;");
+		Host.Load("Level1005");
+		Host.Wait(3f);
+		PlayRecordedSolution();
+		Assert.True(Shown("Mana Amount", "+1"));
+		float time = BricksTimer.m_Singleton.TimeLeft;
+		NextBoard();
+		Assert.Equal(1, BricksManaCounter.m_Singleton.GetManaAmount());
+		Assert.Equal(time + 5f, BricksTimer.m_Singleton.TimeLeft, 3);
 	}
 
 	// level 1006: endless puzzles, the counter counts the solved ones until the time runs out

@@ -120,6 +120,34 @@ public class LevelTests : GameTest
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	// a board file saved with single-newline line ends loads as it does with CRLF
+	[Fact]
+	public void BoardFileWithUnixLineEnds_Loads()
+	{
+		Resources.Register("tests/special_board_lf", new TextAsset(c_SpecialBoard.Replace("\r\n", "\n")));
+		CampaignManager.GetPointer().GetLevelWithId(1001).m_GameModeFile = new TextAsset("mode = one_puzzle; level_file = tests/special_board_lf;");
+		StartLevel();
+		Assert.Equal(2, TDLevelManager.m_Singleton.Board.Width);
+		Assert.Equal(T.RED, Slot(1, 0).RequiredBrick);
+		Assert.Equal(T.FLIPPER, Cannon(O.LEFT, 1).Bricks[0].m_Type);
+		Assert.Equal(3, Cannon(O.UNIVERSAL, 0).Bricks.Count);
+	}
+
+	// a crazy brick with no flip effect still leaves the scene once it has flown across the board
+	[Fact]
+	public void CrazyBrickWithoutFlipEffect_IsDestroyedAfterItsFlight()
+	{
+		string board = ((TextAsset)Resources.Load("Levels/level_3x3_special")).text;
+		Resources.Register("tests/crazy_board", new TextAsset(board.Replace("Cannnon(F,5,R,4,G,3)\r\nCannnon()", "Cannnon(R,4,G,3)\r\nCannnon(C,5)")));
+		CampaignManager.GetPointer().GetLevelWithId(1001).m_GameModeFile = new TextAsset("mode = one_puzzle; level_file = tests/crazy_board;");
+		StartLevel();
+		BricksBrickCrazy crazy = (BricksBrickCrazy)Cannon(O.LEFT, 1).Bricks[0];
+		crazy.m_FlipEffectParticles = null;
+		Shoot(O.LEFT, 1, 3f);
+		Assert.True(crazy == null);
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	[Fact]
 	public void BlockedBoard_ShowsRestartPointer_RestartRebuildsTheBoard()
 	{

@@ -95,6 +95,26 @@ public class MinigameTests : GameTest
 		Assert.Equal(3, All<CatchStarFurry>().Count);
 	}
 
+	// the furry that takes a caught star's column, of its colour, passes it while its effect still plays: no second catch
+	[Fact]
+	public void CatchStar_CaughtStar_IsNotCaughtAgain()
+	{
+		Random.seed = 5;
+		Host.Load("Level98001");
+		CatchStarStar star = LaunchFurryAtStar(true);
+		Host.Wait(0.3f);
+		Assert.Equal(1, Mana);
+
+		CatchStarFurry next = null;
+		WaitFor(() => (next = All<CatchStarFurry>().FirstOrDefault(f => f.transform.position.z < -3f &&
+			Mathf.Abs(f.transform.position.x - star.transform.position.x) < 0.5f)) != null);
+		Assert.Equal(star.m_Tpe, next.m_BrickType);
+		Tap(next.gameObject);
+		Host.Wait(0.4f);
+		Assert.True(star != null);
+		Assert.Equal(1, Mana);
+	}
+
 	// taps the next star to appear; returns it
 	static HeroMinigameStar TapNextHeroStar(bool tap = true)
 	{

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 using M = BricksGameModeManager.EGameMode;
@@ -69,6 +70,23 @@ public class ModeLoaderTests : GameTest
 		Assert.Equal(M.MINIGAME_MACH3, mach3.m_GameMode);
 		Assert.Equal(60, mach3.m_StartTime);
 		Assert.Equal(1, mach3.board_size_idx);
+	}
+
+	// a device whose culture writes decimals with a comma reads the files' dot decimals all the same
+	[Fact]
+	public void DotDecimals_ReadAlikeUnderACommaCulture()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			string text = ((TextAsset)Resources.Load("Modes/mode_minigame_catch_star")).text.Replace("star_speed = 3;", "star_speed = 2.5;");
+			Assert.Equal(2.5f, ((BricksGameModeDefinition_CATCH_STAR)Load(new TextAsset(text))).m_StarSpeed);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
