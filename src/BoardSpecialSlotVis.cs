@@ -78,31 +78,31 @@ public class BoardSpecialSlotVis : MonoBehaviour
 			this.m_State = BoardSpecialSlotVis.EState.Idle;
 			this.m_TimeSinceAnimStart = 1.5f;
 		}
-		float point = this.m_NewPuzzleAnimSize.GetPoint(this.m_TimeSinceAnimStart);
-		this.m_Sprite.transform.localScale = point * this.m_SpriteOrgSize;
+		float size = this.m_NewPuzzleAnimSize.GetPoint(this.m_TimeSinceAnimStart);
+		this.m_Sprite.transform.localScale = size * this.m_SpriteOrgSize;
 		if (this.m_Brick != null)
 		{
-			this.m_Brick.transform.localScale = point * this.m_BrickOrgSize;
+			this.m_Brick.transform.localScale = size * this.m_BrickOrgSize;
 		}
-		float num = this.m_NewPuzzleAnimRotation.GetPoint(this.m_TimeSinceAnimStart);
-		float num2 = num - this.m_AppliedRotation;
-		this.m_Sprite.transform.Rotate(0f, 0f, num2);
+		float rotation = this.m_NewPuzzleAnimRotation.GetPoint(this.m_TimeSinceAnimStart);
+		float delta_rotation = rotation - this.m_AppliedRotation;
+		this.m_Sprite.transform.Rotate(0f, 0f, delta_rotation);
 		if (this.m_Brick != null)
 		{
-			this.m_Brick.transform.Rotate(0f, -num2, 0f);
+			this.m_Brick.transform.Rotate(0f, -delta_rotation, 0f);
 		}
-		this.m_AppliedRotation = num;
+		this.m_AppliedRotation = rotation;
 	}
 	private void UpdateFinishedPuzzleAnim()
 	{
 		this.m_TimeSinceAnimStart += Time.deltaTime;
-		if (this.m_TimeSinceAnimStart > 0.4f)
+		if (this.m_TimeSinceAnimStart > c_FinishedPuzzleAnimDuration)
 		{
 			this.m_State = BoardSpecialSlotVis.EState.Idle;
-			this.m_TimeSinceAnimStart = 0.4f;
+			this.m_TimeSinceAnimStart = c_FinishedPuzzleAnimDuration;
 		}
 		Color color = this.m_Sprite.Color;
-		color.a = 1f - this.m_TimeSinceAnimStart / 0.4f;
+		color.a = 1f - this.m_TimeSinceAnimStart / c_FinishedPuzzleAnimDuration;
 		this.m_Sprite.Color = color;
 	}
 	public void StartNewPuzzleAnim()

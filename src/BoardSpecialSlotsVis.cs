@@ -20,8 +20,8 @@ public class BoardSpecialSlotsVis : MonoBehaviour
 		{
 			this.m_SpecialSlots[i].SetRendered(false);
 		}
-		EZScreenPlacement eZScreenPlacement = (EZScreenPlacement)base.GetComponent(typeof(EZScreenPlacement));
-		eZScreenPlacement.Start();
+		EZScreenPlacement placement = (EZScreenPlacement)base.GetComponent(typeof(EZScreenPlacement));
+		placement.Start();
 	}
 	public void SkipNewPuzzleAnimAndShow()
 	{
@@ -56,7 +56,7 @@ public class BoardSpecialSlotsVis : MonoBehaviour
 	private void UpdateNewPuzzleAnim()
 	{
 		this.m_TimeSinceAnimStart += Time.deltaTime;
-		if (this.m_TimeSinceAnimStart > 1f)
+		if (this.m_TimeSinceAnimStart > m_NewPuzzleSoundTime)
 		{
 			this.m_State = BoardSpecialSlotsVis.EState.Idle;
 			GameSoundManager.GetPointer().PlaySound2DOnce(this.m_NewPuzzleAnimSound, 3, true, false);
@@ -93,12 +93,12 @@ public class BoardSpecialSlotsVis : MonoBehaviour
 		{
 			return false;
 		}
-		bool flag = false;
+		bool animating = false;
 		for (int i = 0; i < this.m_SpecialSlots.Length; i++)
 		{
-			flag |= this.m_SpecialSlots[i].IsAnimating();
+			animating |= this.m_SpecialSlots[i].IsAnimating();
 		}
-		return flag;
+		return animating;
 	}
 	public void StartFinishedPuzzleAnim()
 	{
