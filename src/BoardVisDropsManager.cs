@@ -17,54 +17,54 @@ public class BoardVisDropsManager : MonoBehaviour
 			return;
 		}
 		this.m_Started = true;
-		Component[] componentsInChildren = this.m_PossibleDropPlacesParent.GetComponentsInChildren(typeof(Transform));
-		this.m_PossibleDropPlaces = new Transform[componentsInChildren.Length - 1];
-		int num = 0;
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		Component[] places = this.m_PossibleDropPlacesParent.GetComponentsInChildren(typeof(Transform));
+		this.m_PossibleDropPlaces = new Transform[places.Length - 1];
+		int place_idx = 0;
+		for (int i = 0; i < places.Length; i++)
 		{
-			Transform transform = (Transform)componentsInChildren[i];
-			if (transform != this.m_PossibleDropPlacesParent)
+			Transform place = (Transform)places[i];
+			if (place != this.m_PossibleDropPlacesParent)
 			{
-				this.m_PossibleDropPlaces[num] = transform;
-				num++;
+				this.m_PossibleDropPlaces[place_idx] = place;
+				place_idx++;
 			}
 		}
 	}
 	private void Update()
 	{
-		float num = Time.deltaTime;
+		float delta_time = Time.deltaTime;
 		if (this.m_UseRealTimeDelta)
 		{
-			num = TimeManagerTD.GetPointer().GetRealTimeDelta();
+			delta_time = TimeManagerTD.GetPointer().GetRealTimeDelta();
 		}
-		this.m_DropsToCreate += num * this.m_DropsPerSecond;
+		this.m_DropsToCreate += delta_time * this.m_DropsPerSecond;
 		if (this.m_DropsToCreate > 1f)
 		{
 			this.CreateDrop();
-			this.m_DropsToCreate -= (float)((int)this.m_DropsToCreate);
+			this.m_DropsToCreate -= (int)this.m_DropsToCreate;
 		}
 	}
 	private void CreateDrop()
 	{
-		Transform transform = this.m_PossibleDropPlaces[UnityEngine.Random.Range(0, this.m_PossibleDropPlaces.Length)];
-		BoardVisDropsManagerDrop boardVisDropsManagerDrop = (BoardVisDropsManagerDrop)UnityEngine.Object.Instantiate(this.m_DropPrefab, transform.position, transform.rotation);
-		boardVisDropsManagerDrop.Initialize(UnityEngine.Random.Range(0.3f, 0.8f));
+		Transform place = this.m_PossibleDropPlaces[UnityEngine.Random.Range(0, this.m_PossibleDropPlaces.Length)];
+		BoardVisDropsManagerDrop drop = (BoardVisDropsManagerDrop)UnityEngine.Object.Instantiate(this.m_DropPrefab, place.position, place.rotation);
+		drop.Initialize(UnityEngine.Random.Range(0.3f, 0.8f));
 	}
 	private void CreateDropImmidiate(Vector3 place)
 	{
-		BoardVisDropsManagerDrop boardVisDropsManagerDrop = (BoardVisDropsManagerDrop)UnityEngine.Object.Instantiate(this.m_DropPrefab, place, Quaternion.identity);
-		boardVisDropsManagerDrop.InitializeToDropImmidiate(UnityEngine.Random.Range(0.3f, 0.8f));
+		BoardVisDropsManagerDrop drop = (BoardVisDropsManagerDrop)UnityEngine.Object.Instantiate(this.m_DropPrefab, place, Quaternion.identity);
+		drop.InitializeToDropImmidiate(UnityEngine.Random.Range(0.3f, 0.8f));
 	}
 	public void OnVisShaken(Vector3 shake_place)
 	{
-		int num = UnityEngine.Random.Range(2, 4);
-		for (int i = 0; i < num; i++)
+		int drops_count = UnityEngine.Random.Range(2, 4);
+		for (int i = 0; i < drops_count; i++)
 		{
-			float d = UnityEngine.Random.Range(0.5f, 2f);
-			Vector3 vector = Vector3.forward * d;
-			Quaternion quaternion = Quaternion.Euler(0f, UnityEngine.Random.Range(0f, 360f), 0f);
-			vector = quaternion * vector;
-			this.CreateDropImmidiate(shake_place + vector);
+			float dist = UnityEngine.Random.Range(0.5f, 2f);
+			Vector3 offset = Vector3.forward * dist;
+			Quaternion rotation = Quaternion.Euler(0f, UnityEngine.Random.Range(0f, 360f), 0f);
+			offset = rotation * offset;
+			this.CreateDropImmidiate(shake_place + offset);
 		}
 	}
 	public void StopDropping()

@@ -17,7 +17,7 @@ public class BoardVisDropsManagerDrop : MonoBehaviour
 	public void InitializeToDropImmidiate(float goal_size)
 	{
 		this.InitializeCommon(goal_size);
-		base.transform.localScale = new Vector3((float)this.m_MirroredMultipl * goal_size, goal_size, goal_size);
+		base.transform.localScale = new Vector3(this.m_MirroredMultipl * goal_size, goal_size, goal_size);
 		this.m_State = BoardVisDropsManagerDrop.EState.Dropping;
 	}
 	public void Initialize(float goal_size)
@@ -37,30 +37,30 @@ public class BoardVisDropsManagerDrop : MonoBehaviour
 	}
 	private void Update()
 	{
-		float num = Time.deltaTime;
+		float delta_time = Time.deltaTime;
 		if (this.m_UseRealTimeDelta)
 		{
-			num = TimeManagerTD.GetPointer().GetRealTimeDelta();
+			delta_time = TimeManagerTD.GetPointer().GetRealTimeDelta();
 		}
 		if (this.m_State == BoardVisDropsManagerDrop.EState.Resizing)
 		{
-			float num2 = Mathf.Abs(base.transform.localScale.x);
-			num2 += num * this.m_ResizeSpeed;
-			if (num2 > this.m_GoalSize)
+			float size = Mathf.Abs(base.transform.localScale.x);
+			size += delta_time * this.m_ResizeSpeed;
+			if (size > this.m_GoalSize)
 			{
-				num2 = this.m_GoalSize;
+				size = this.m_GoalSize;
 				this.m_State = BoardVisDropsManagerDrop.EState.Dropping;
 				if (this.m_DropSound != null)
 				{
 					GameSoundManager.GetPointer().PlaySound2DOnce(this.m_DropSound, 200, false, false);
 				}
 			}
-			base.transform.localScale = new Vector3((float)this.m_MirroredMultipl * num2, num2, num2);
+			base.transform.localScale = new Vector3(this.m_MirroredMultipl * size, size, size);
 		}
 		else
 		{
 			Vector3 position = base.transform.position;
-			position.z -= this.m_FallSpeed * num;
+			position.z -= this.m_FallSpeed * delta_time;
 			base.transform.position = position;
 			if (position.z < this.m_FallPosToDestroy)
 			{
