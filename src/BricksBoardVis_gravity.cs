@@ -53,10 +53,10 @@ public class BricksBoardVis_gravity
 		{
 			return true;
 		}
-		float num = 1f - this.m_TimeSinceStart / this.m_Duration;
-		this.m_Amplitude = num * this.m_StartAmplitude;
+		float remaining = 1f - this.m_TimeSinceStart / this.m_Duration;
+		this.m_Amplitude = remaining * this.m_StartAmplitude;
 		this.m_Period = this.m_StartPeriod;
-		this.m_Strenght = this.m_Amplitude * Mathf.Sin(this.m_TimeSinceStart * (6.28318548f / this.m_Period));
+		this.m_Strenght = this.m_Amplitude * Mathf.Sin(this.m_TimeSinceStart * (2f * Mathf.PI / this.m_Period));
 		return false;
 	}
 }

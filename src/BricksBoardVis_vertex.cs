@@ -13,11 +13,11 @@ internal class BricksBoardVis_vertex : BricksBoardVis_vertex_base
 	}
 	public void UpdatePosition(List<BricksBoardVis_gravity> fields)
 	{
-		Vector3 vector = this.m_InitialPos;
+		Vector3 pos = this.m_InitialPos;
 		for (int i = 0; i < fields.Count; i++)
 		{
-			this.UpdatePosFromField(fields[i], ref vector);
+			this.UpdatePosFromField(fields[i], ref pos);
 		}
-		this.m_Owner.Vertices[this.m_IdxInVtxArray] = vector;
+		this.m_Owner.Vertices[this.m_IdxInVtxArray] = pos;
 	}
 }

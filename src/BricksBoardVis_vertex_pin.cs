@@ -23,14 +23,14 @@ public class BricksBoardVis_vertex_pin : BricksBoardVis_vertex_base
 		{
 			return;
 		}
-		Vector3 vector = this.m_InitialPos;
+		Vector3 pos = this.m_InitialPos;
 		for (int i = 0; i < fields.Count; i++)
 		{
-			this.UpdatePosFromField(fields[i], ref vector);
+			this.UpdatePosFromField(fields[i], ref pos);
 		}
 		if (this.m_Owner != null)
 		{
-			this.m_Owner.OnPinPosChanged(vector);
+			this.m_Owner.OnPinPosChanged(pos);
 		}
 	}
 }
