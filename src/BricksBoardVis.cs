@@ -95,10 +95,9 @@ public class BricksBoardVis : IClickableObject
 		{
 			return;
 		}
-		float num = 2f * this.m_NewAnimResizeMultipl;
-		float d = num * Time.deltaTime;
-		float num2 = base.transform.localScale.x + d;
-		if (!this.m_SoundPlayed && num2 > 0.5f)
+		float resize_speed = 2f * this.m_NewAnimResizeMultipl;
+		float size = base.transform.localScale.x + resize_speed * Time.deltaTime;
+		if (!this.m_SoundPlayed && size > 0.5f)
 		{
 			this.m_SoundPlayed = true;
 			if (this.m_ShowSound != null)
@@ -106,15 +105,15 @@ public class BricksBoardVis : IClickableObject
 				GameSoundManager.GetPointer().PlaySound2DOnce(this.m_ShowSound, 1, true, false);
 			}
 		}
-		if (num2 > 1f)
+		if (size > 1f)
 		{
-			num2 = 1f;
+			size = 1f;
 			this.m_State = BricksBoardVis.EState.new_puzzle_anim_shake;
 			if (this.m_FastMatForGameState != null)
 			{
 				this.m_WebMeshSprite.SetMaterial(this.m_FastMatForGameState);
 			}
-			base.transform.localScale = new Vector3(num2, num2, num2);
+			base.transform.localScale = new Vector3(size, size, size);
 			if (TDLevelManager.m_Singleton.Board != null)
 			{
 				TDLevelManager.m_Singleton.Board.OnNewPuzzleAnimResizeEneded();
@@ -122,7 +121,7 @@ public class BricksBoardVis : IClickableObject
 			this.AddShowShake();
 			return;
 		}
-		base.transform.localScale = new Vector3(num2, num2, num2);
+		base.transform.localScale = new Vector3(size, size, size);
 	}
 	private void UpdateNewPuzzleShakeState()
 	{
@@ -147,9 +146,9 @@ public class BricksBoardVis : IClickableObject
 		{
 			return;
 		}
-		float num = 1f;
+		float fade_speed = 1f;
 		Color color = this.m_WebMeshSprite.GetColor();
-		color.a -= num * Time.deltaTime;
+		color.a -= fade_speed * Time.deltaTime;
 		if (color.a < 0f)
 		{
 			this.m_State = BricksBoardVis.EState.idle;
@@ -187,9 +186,9 @@ public class BricksBoardVis : IClickableObject
 	}
 	private void AddShowShake()
 	{
-		BricksBoardVis_gravity bricksBoardVis_gravity = new BricksBoardVis_gravity(Vector3.zero);
-		bricksBoardVis_gravity.SetShowShakeParams();
-		this.m_WorkingGravityFields.Add(bricksBoardVis_gravity);
+		BricksBoardVis_gravity gravity = new BricksBoardVis_gravity(Vector3.zero);
+		gravity.SetShowShakeParams();
+		this.m_WorkingGravityFields.Add(gravity);
 	}
 	public void OnBoardTouched(Vector2 screen_touch_pos)
 	{
@@ -197,8 +196,8 @@ public class BricksBoardVis : IClickableObject
 		{
 			return;
 		}
-		Camera camera = GameCameraLogic.m_Singleton.GetCamera();
-		Ray ray = camera.ScreenPointToRay(new Vector3(screen_touch_pos.x, screen_touch_pos.y, 0f));
+		Camera cam = GameCameraLogic.m_Singleton.GetCamera();
+		Ray ray = cam.ScreenPointToRay(new Vector3(screen_touch_pos.x, screen_touch_pos.y, 0f));
 		Vector3 origin = ray.origin;
 		origin.y = 0f;
 		this.CreateTouchShakeOnPos(origin);
@@ -209,8 +208,7 @@ public class BricksBoardVis : IClickableObject
 	}
 	private void CreateTouchShakeOnPos(Vector3 web_touch_pos)
 	{
-		BricksBoardVis_gravity item = new BricksBoardVis_gravity(web_touch_pos);
-		this.m_WorkingGravityFields.Add(item);
+		this.m_WorkingGravityFields.Add(new BricksBoardVis_gravity(web_touch_pos));
 		if (this.m_DropManager != null)
 		{
 			this.m_DropManager.OnVisShaken(web_touch_pos);
