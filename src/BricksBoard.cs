@@ -119,8 +119,7 @@ public class BricksBoard : MonoBehaviour
 		float xOffset = -boardSizeX * 0.5f + m_SlotSizeX * 0.5f;
 		float zOffset = -boardSizeZ * 0.5f + m_SlotSizeZ * 0.5f;
 
-        Vector3 tmp = new Vector3(xOffset + m_SlotSizeX * x, c_SlotExtraYPos, zOffset + m_SlotSizeZ * z);
-		return transform.position + tmp;
+		return transform.position + new Vector3(xOffset + m_SlotSizeX * x, c_SlotExtraYPos, zOffset + m_SlotSizeZ * z);
 	}
 
 	public BricksBoardSlot GetSlot(int x, int z)
@@ -198,7 +197,7 @@ public class BricksBoard : MonoBehaviour
 
 	public int GetUnsolvedBricksNum()
 	{
-		int num = 0;
+		int count = 0;
 
 		for (int zIdx = 0; zIdx < m_Slots.GetLength(1); ++zIdx)
 		{
@@ -206,12 +205,12 @@ public class BricksBoard : MonoBehaviour
 			{
 				if (m_Slots[xIdx, zIdx].IsSolved() == false)
 				{
-					num++;
+					count++;
 				}
 			}
 		}
 
-		return num;
+		return count;
 	}
 
 	public bool HasNoneOnLeft(int x, int z)
@@ -472,12 +471,12 @@ public class BricksBoard : MonoBehaviour
             {
                 if (m_Slots[x, z] != new_config[x, z])
                 {
-                    Vector3 tmpPos = GetSlotPosition(x, z);
+                    Vector3 slotPos = GetSlotPosition(x, z);
 
                     m_Slots[x, z] = new_config[x, z];
                     if (change_slot_place_immidiate)
                     {
-                        m_Slots[x, z].ChangeSlotPlaceImmidiate(tmpPos);
+                        m_Slots[x, z].ChangeSlotPlaceImmidiate(slotPos);
                     }
                 }
             }
@@ -486,25 +485,25 @@ public class BricksBoard : MonoBehaviour
 
     public BricksBoardSlot[,] GetCurrSlotsConfigCopy()
     {
-        BricksBoardSlot[,] tmp = new BricksBoardSlot[Width, Height];
+        BricksBoardSlot[,] copy = new BricksBoardSlot[Width, Height];
         for (int x = 0; x < Width; ++x)
         {
             for (int z = 0; z < Height; ++z)
             {
-                tmp[x, z] = m_Slots[x, z];
+                copy[x, z] = m_Slots[x, z];
             }
         }
-        return tmp;
+        return copy;
     }
 
 	public void GetSlotsCurrentPosFromInitialConfigPos(int initial_x, int initial_z, ref int out_x, ref int out_z)
 	{
-		BricksBoardSlot b = m_InitialSlotsConfig[initial_x, initial_z];
+		BricksBoardSlot slot = m_InitialSlotsConfig[initial_x, initial_z];
 		for (int x = 0; x < Width; ++x)
 		{
 			for (int z = 0; z < Height; ++z)
 			{
-				if (b == m_Slots[x,z])
+				if (slot == m_Slots[x,z])
 				{
 					out_x = x;
 					out_z = z;
@@ -737,9 +736,9 @@ public class BricksBoardSlot : IClickableObject
 		}
         else
         {
-            SelfDestroyer obj = (SelfDestroyer)Object.Instantiate(m_EmptyFieldWrongSlotEffectPrefab, transform.position, Quaternion.identity);
+            SelfDestroyer effect = (SelfDestroyer)Object.Instantiate(m_EmptyFieldWrongSlotEffectPrefab, transform.position, Quaternion.identity);
 
-            UIPanel panel = obj.GetComponent<UIPanel>();
+            UIPanel panel = effect.GetComponent<UIPanel>();
             panel.BringIn();
         }
 	}
