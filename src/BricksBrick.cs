@@ -89,10 +89,10 @@ public class BricksBrick : MonoBehaviour , BricksBoardVis_vertex_pin_listner {
         }
 			
 
-		Component[] a = GetComponentsInChildren(typeof(AlphaFadeSprite));
-		for(int i = 0; i < a.Length; ++i)
+		Component[] alpha_sprites = GetComponentsInChildren(typeof(AlphaFadeSprite));
+		for(int i = 0; i < alpha_sprites.Length; ++i)
 		{
-			m_AlphaSprites.Add(a[i] as AlphaFadeSprite);
+			m_AlphaSprites.Add(alpha_sprites[i] as AlphaFadeSprite);
 		}
 
 		m_WrongColorResizer = GetComponentInChildren(typeof(PingPongResizer)) as PingPongResizer;
