@@ -56,8 +56,7 @@ public class ASActionFadeSprite : ASActionBase
 	{
 		m_CurrTime += delta_time;
 
-		float point = m_Interpolator.GetPoint(m_CurrTime);
-		SetAlpha(point);
+		SetAlpha(m_Interpolator.GetPoint(m_CurrTime));
 
 		if (m_CurrTime > m_AnimTime)
 		{
