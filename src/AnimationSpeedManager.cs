@@ -25,15 +25,15 @@ public class AnimationSpeedManager : MonoBehaviour
 			m_Singleton = null;
 	}
 
-	public void AddListner(IAnimationSpeedManager_Listner l)
+	public void AddListner(IAnimationSpeedManager_Listner listner)
 	{
-		if (!m_Listners.Contains(l))
-			m_Listners.Add(l);
+		if (!m_Listners.Contains(listner))
+			m_Listners.Add(listner);
 	}
 
-	public void RemoveListner(IAnimationSpeedManager_Listner l)
+	public void RemoveListner(IAnimationSpeedManager_Listner listner)
 	{
-		m_Listners.Remove(l);
+		m_Listners.Remove(listner);
 	}
 
 	public float GetSpeedMultipl()
