@@ -48,10 +48,10 @@ public class BricksGameModeChallenge : BricksGameModeBase {
 			
 		}	
 		
-		int repetition_idx = m_ModeDefExact.m_Puzzles[m_CurrPuzzleIdx].m_NumPuzzleRepetitions;
-		if(repetition_idx!=-1) {
+		int num_repetitions = m_ModeDefExact.m_Puzzles[m_CurrPuzzleIdx].m_NumPuzzleRepetitions;
+		if(num_repetitions!=-1) {
 			m_CurrPuzzleRepetitionIdx++;
-			if(m_CurrPuzzleRepetitionIdx>=repetition_idx) {
+			if(m_CurrPuzzleRepetitionIdx>=num_repetitions) {
 				m_CurrPuzzleIdx++;
 				m_CurrPuzzleRepetitionIdx = 0;
 				if(m_CurrPuzzleIdx>=m_ModeDefExact.m_Puzzles.Length) {
