@@ -23,8 +23,8 @@ public class BricksGameModeOnePuzzle : BricksGameModeBase
 
 	public override void OnPresentingLevelItemsFinished()
 	{
-		BricksBoardLoader BoardGenParamsLoader = new BricksBoardLoader();
-		BoardGenParamsLoader.GenerateBoardFromTextAsset(m_CurrLevelFile);
+		BricksBoardLoader boardLoader = new BricksBoardLoader();
+		boardLoader.GenerateBoardFromTextAsset(m_CurrLevelFile);
 		
 		StartNewPuzzleAnim();
 	}

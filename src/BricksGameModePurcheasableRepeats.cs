@@ -75,8 +75,8 @@ public class BricksGameModePurcheasableRepeats : BricksGameModeBase
 			
 		m_CurrLevelFile = m_ModeDefExact.m_Puzzles[m_CurrPuzzleIdx].m_PuzzleLevelFile;
 		
-		BricksBoardLoader BoardGenParamsLoader = new BricksBoardLoader();
-		BoardGenParamsLoader.GenerateBoardFromTextAsset(m_CurrLevelFile);
+		BricksBoardLoader board_loader = new BricksBoardLoader();
+		board_loader.GenerateBoardFromTextAsset(m_CurrLevelFile);
 		
 		BricksPuzzleCounter.m_Singleton.IncreaseCurrPuzzleDispl();
 		
