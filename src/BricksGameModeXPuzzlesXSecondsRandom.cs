@@ -115,7 +115,7 @@ public class BricksGameModeXPuzzlesXSecondsRandom : BricksGameModeBase
 	
 	private int	GetNumPuzzles()
 	{
-		int num = 0;
+		int num_puzzles = 0;
 		
 		for(int i=0; i<m_ModeDefExact.m_Puzzles.Length; i++)
 		{
@@ -124,10 +124,10 @@ public class BricksGameModeXPuzzlesXSecondsRandom : BricksGameModeBase
 				return -1;
 			}
 			
-			num += m_ModeDefExact.m_Puzzles[i].m_NumPuzzleRepetitions;
+			num_puzzles += m_ModeDefExact.m_Puzzles[i].m_NumPuzzleRepetitions;
 		}
 		
-		return num;
+		return num_puzzles;
 	}
 	
 	private void DisplayWellDoneMessage(int mana_to_add, float time_to_add)
