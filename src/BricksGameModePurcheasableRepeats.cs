@@ -118,7 +118,7 @@ public class BricksGameModePurcheasableRepeats : BricksGameModeBase
 	{
  		float perc_left 	= ((float)HUDRestartButton.m_Singleton.NumRestartsLeft)/((float)HUDRestartButton.m_Singleton.TotalRestartsOnLevel);
 		
-		int mana_reward		= Mathf.CeilToInt((((float)(max_mana_reward)))*perc_left);
+		int mana_reward		= Mathf.CeilToInt(max_mana_reward*perc_left);
 		
 		return (mana_reward);
 	}
