@@ -117,9 +117,9 @@ public class BricksGameModeManager : MonoBehaviour
 
 			if(mode_def.m_TutorialPrefabPath.Length > 0)
 			{
-				GameObject nobj	= (GameObject)Instantiate(Resources.Load(mode_def.m_TutorialPrefabPath));
+				GameObject tutorial_obj	= (GameObject)Instantiate(Resources.Load(mode_def.m_TutorialPrefabPath));
 				
-				m_Tutorial = (BricksTutorialBase)nobj.GetComponent(typeof(BricksTutorialBase));
+				m_Tutorial = (BricksTutorialBase)tutorial_obj.GetComponent(typeof(BricksTutorialBase));
 			}
 			
 			m_GameMode.StartGame(mode_def);
