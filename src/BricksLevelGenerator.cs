@@ -26,8 +26,7 @@ public class BricksLevelGenerator : MonoBehaviour
 
         int w = 2;
         int h = 2;
-        BricksLevelGenerator_params.EBoardSizes s = m_CurrGenParams.m_BoardSize;
-        BoardSizeToInts(s, ref w, ref h);
+        BoardSizeToInts(m_CurrGenParams.m_BoardSize, ref w, ref h);
 
         TDLevelManager.m_Singleton.InitializeNewBoard(w,h);
 
@@ -69,7 +68,7 @@ public class BricksLevelGenerator : MonoBehaviour
         //same for the cannons
         int save_pos = 0;
 
-        for(int i = 0; i < 5; i++) //except UNIVERSAL shot
+        for(int i = 0; i < (int)CannonBase.EShootOrientation.COUNT; i++)
         {
             CannonBase[] cannons_list = cm.GetCannonsOrient((CannonBase.EShootOrientation)i);
             for(int j = 0; j < cannons_list.Length; j++)
@@ -93,7 +92,7 @@ public class BricksLevelGenerator : MonoBehaviour
     {
         board.InitializeAllSlots();
 
-        for (int i = 0; i < 5; i++) //except UNIVERSAL shot
+        for (int i = 0; i < (int)CannonBase.EShootOrientation.COUNT; i++)
         {
             CannonBase[] cannons_list = cannon_manager.GetCannonsOrient((CannonBase.EShootOrientation)i);
             for (int j = 0; j < cannons_list.Length; j++)
@@ -127,7 +126,7 @@ public class BricksLevelGenerator : MonoBehaviour
 
         int save_pos = 0;
 
-        for(int i = 0; i < 5; i++) //except UNIVERSAL shot
+        for(int i = 0; i < (int)CannonBase.EShootOrientation.COUNT; i++)
         {
             CannonBase[] cannons_list = cannon_manager.GetCannonsOrient((CannonBase.EShootOrientation)i);
             for(int j = 0; j < cannons_list.Length; j++)
