@@ -13,25 +13,25 @@ public class BricksLevelGenerator_forward : BricksLevelGenerator {
 
 	protected override bool FillBoardAndCannons ()
 	{
-		int a, b;
+		int a, seed;
 		const int TRYIES_LIMIT = 10;
 
 		// Podpowiedz do jednego seeda
-		UnityEngine.Random.seed = b = UnityEngine.Random.seed;
+		UnityEngine.Random.seed = seed = UnityEngine.Random.seed;
 		
-		long t = DateTime.Now.Ticks; 
+		long start_ticks = DateTime.Now.Ticks; 
 		
 		for ( a = 0; a < TRYIES_LIMIT; a++ )
 		{
 			InformationExchanger.GetPointer().Log("!!!!!!!!!!!!!!!!!!!!!!!!!START");
 			if ( GenerateBoard( TDLevelManager.m_Singleton.Board, TDLevelManager.m_Singleton.CannonManager ) )
 			{
-				InformationExchanger.GetPointer().Log("Board num shots "+m_SafetuNumAttempts.ToString()+" seed "+b.ToString() + " time " + (DateTime.Now.Ticks - t).ToString());
+				InformationExchanger.GetPointer().Log("Board num shots "+m_SafetuNumAttempts.ToString()+" seed "+seed.ToString() + " time " + (DateTime.Now.Ticks - start_ticks).ToString());
 				return true;
 			}
 			InformationExchanger.GetPointer().Log("!!!!!!!!!!!!!!!!!!!!!!!!!END");
 		}
-		InformationExchanger.GetPointer().Log("NO BOARD GENERATED! seed "+b.ToString());
+		InformationExchanger.GetPointer().Log("NO BOARD GENERATED! seed "+seed.ToString());
 		return false;
 	}
 
@@ -52,7 +52,7 @@ public class BricksLevelGenerator_forward : BricksLevelGenerator {
 		CannonsManager cannon_manager = TDLevelManager.m_Singleton.CannonManager;
 		BricksBoard board = TDLevelManager.m_Singleton.Board;
 		List<CannonBase> standard_cannons = new List<CannonBase>(board.GetBoardWidth() * 2 + board.GetBoardHeight() * 2);
-		for ( int a = 0; a < 5; a++ ) 
+		for ( int a = 0; a < (int)CannonBase.EShootOrientation.COUNT; a++ ) 
 		{
 			CannonBase.EShootOrientation a_orient = (CannonBase.EShootOrientation)a;
 			if ( a_orient != CannonBase.EShootOrientation.UNIVERSAL )
@@ -166,44 +166,44 @@ public class BricksLevelGenerator_forward : BricksLevelGenerator {
 
 		m_CanBoardStillChangeShape = CanBoardChangeShape(shoot_queue_stack);
 
-		bool is_sth_wrong = true;
+		bool succeeded = true;
 
 		if ( shoot_param.tpe == BricksLevelGenerator_params.EShotType.Normal )
 		{
-			is_sth_wrong = ShootFromStandardCannonAndGoFurther( shoot_queue_stack, possible_standard_cannons );
+			succeeded = ShootFromStandardCannonAndGoFurther( shoot_queue_stack, possible_standard_cannons );
 		}
 		else if ( shoot_param.tpe == BricksLevelGenerator_params.EShotType.Wizzard )
 		{
-			is_sth_wrong = ShootWizardAndGoFurther ( shoot_queue_stack, possible_standard_cannons );
+			succeeded = ShootWizardAndGoFurther ( shoot_queue_stack, possible_standard_cannons );
 		}
 		else if ( shoot_param.tpe == BricksLevelGenerator_params.EShotType.Ninja )
 		{
-			is_sth_wrong = ShootNinjaAndGoFurther( shoot_queue_stack, possible_standard_cannons );
+			succeeded = ShootNinjaAndGoFurther( shoot_queue_stack, possible_standard_cannons );
 		}
 		else if ( shoot_param.tpe == BricksLevelGenerator_params.EShotType.WizzardNone )
 		{
-			is_sth_wrong = ShootWizzardNoneAndGoFurther( shoot_queue_stack, possible_standard_cannons );
+			succeeded = ShootWizzardNoneAndGoFurther( shoot_queue_stack, possible_standard_cannons );
 		}
 		else if ( shoot_param.tpe == BricksLevelGenerator_params.EShotType.Rounder )
 		{
-			is_sth_wrong = ShootRounderAndGoFurther( shoot_param, shoot_queue_stack, possible_standard_cannons );
+			succeeded = ShootRounderAndGoFurther( shoot_param, shoot_queue_stack, possible_standard_cannons );
 		}
 		else if ( shoot_param.tpe == BricksLevelGenerator_params.EShotType.Flipper )
 		{
-			is_sth_wrong = ShootFlipperOrCrazyAndGoFurther ( shoot_param, shoot_queue_stack, possible_standard_cannons );
+			succeeded = ShootFlipperOrCrazyAndGoFurther ( shoot_param, shoot_queue_stack, possible_standard_cannons );
 		}
 		else if ( shoot_param.tpe == BricksLevelGenerator_params.EShotType.Crazy )
 		{
-			is_sth_wrong = ShootFlipperOrCrazyAndGoFurther ( shoot_param, shoot_queue_stack, possible_standard_cannons );
+			succeeded = ShootFlipperOrCrazyAndGoFurther ( shoot_param, shoot_queue_stack, possible_standard_cannons );
 		}
 
-		if ( !is_sth_wrong )
+		if ( !succeeded )
 		{
 			m_CanBoardStillChangeShape = can_board_change_shape_cache;
 			shoot_queue_stack.Add(shoot_param);
 		}
 
-		return is_sth_wrong;
+		return succeeded;
 	}
 
 	private bool ShootFlipperOrCrazyAndGoFurther ( BricksLevelGenerator_params_shoot param, List<BricksLevelGenerator_params_shoot> shoot_queue_stack, List<CannonBase> possible_standard_cannons )
@@ -981,7 +981,7 @@ public class BricksLevelGenerator_forward : BricksLevelGenerator {
 
 	bool DoBoardChangingBricksMakeSense ( List<BricksLevelGenerator_params_shoot> shoot_queue_stack )
 	{
-		bool have_to_check_rounder = false;
+		bool rounder_checked = false;
 		BricksBoard board = TDLevelManager.m_Singleton.Board;
 		BricksBoardSlot[,] orig_config = board.GetSlotsConfigQuick();
 
@@ -1003,11 +1003,11 @@ public class BricksLevelGenerator_forward : BricksLevelGenerator {
 
 			if ( shoot_queue_stack[a].tpe == BricksLevelGenerator_params.EShotType.Rounder )
 			{
-				if ( have_to_check_rounder )
+				if ( rounder_checked )
 				{
 					continue;
 				}
-				have_to_check_rounder = true;
+				rounder_checked = true;
 
 				if ( !BricksBrickRounder.DoesShootingMakesSense () )
 				{
