@@ -616,7 +616,7 @@ public class BricksLevelGenerator_forward : BricksLevelGenerator {
 		List<Point2> filled_fields = new List<Point2>(16);
 		List<Point2> tmp_filled_fields = new List<Point2>(16);
 		GetBlockedFieldsList ( filled_fields );
-		int degre_of_checking = filled_fields.Count;
+		int num_blocked_fields = filled_fields.Count;
 		int num_normal_shoots_placed = 0;
 		int normal_fields = GetNumFieldsForNormalShots();
 
@@ -628,9 +628,9 @@ public class BricksLevelGenerator_forward : BricksLevelGenerator {
 			}
 			if ( shoot_queue_stack[a].new_board_config_after_shoot != null )
 			{
-				int num_blocked_normal_fields = normal_fields - degre_of_checking;
+				int num_unblocked_normal_fields = normal_fields - num_blocked_fields;
 				// Update stackow
-				if ( num_blocked_normal_fields < num_normal_shoots_placed )
+				if ( num_unblocked_normal_fields < num_normal_shoots_placed )
 				{
 					// Nie starczy miejsca, niewazne czy da sie zmienic koloruy, root out
 					board.SetCurrSlotsConfigCopyQuick(orig_board_config);
@@ -643,7 +643,7 @@ public class BricksLevelGenerator_forward : BricksLevelGenerator {
 				board.SetCurrSlotsConfigCopyQuick(shoot_queue_stack[a].new_board_config_after_shoot);
 				
 				GetBlockedFieldsList ( tmp_filled_fields );
-				degre_of_checking = tmp_filled_fields.Count;
+				num_blocked_fields = tmp_filled_fields.Count;
 				for ( int b = 0; b < filled_fields.Count; b++ )
 				{
 					if ( !tmp_filled_fields.Contains(filled_fields[b]) )
@@ -657,10 +657,10 @@ public class BricksLevelGenerator_forward : BricksLevelGenerator {
 		}
 
 		// To samo co wyzej jesli plansza nie moze sie zmieniac
-		int num_blocked_normal_fields_2 = normal_fields - degre_of_checking;
+		int last_num_unblocked_normal_fields = normal_fields - num_blocked_fields;
 
 		// Niewazne czy da sie zmienic koloruy, root out
-		if ( num_blocked_normal_fields_2 < num_normal_shoots_placed )
+		if ( last_num_unblocked_normal_fields < num_normal_shoots_placed )
 		{
 			board.SetCurrSlotsConfigCopyQuick(orig_board_config);
 			return true;
