@@ -285,15 +285,15 @@ public class BricksBrickCrazy : BricksBrick
 	void ActivatePassedPairsIfNeeded()
 	{
 
-		float posX;
+		float flyPos;
 		if(m_FlyOrientation == CannonBase.EShootOrientation.TOP||
 		   m_FlyOrientation == CannonBase.EShootOrientation.BOTTOM)
 		{
-			posX = transform.position.z;
+			flyPos = transform.position.z;
 		}
 		else
 		{
-			posX = transform.position.x;
+			flyPos = transform.position.x;
 		}
 		
 		bool greaterCheck = true;
@@ -311,12 +311,12 @@ public class BricksBrickCrazy : BricksBrick
 			
 			//Check if this pair is passed
 			bool pass = false;
-			if(greaterCheck && posX > m_MovePairs[i].move_start_pos)
+			if(greaterCheck && flyPos > m_MovePairs[i].move_start_pos)
 			{
 				pass = true;	
 			}
 			
-			if(greaterCheck == false && posX < m_MovePairs[i].move_start_pos)
+			if(greaterCheck == false && flyPos < m_MovePairs[i].move_start_pos)
 			{
 				pass = true;	
 			}
