@@ -141,8 +141,7 @@ public class BricksBrickFlipper : BricksBrick {
 	
 	void UpdateMove() {
 		
-		float speed = FlyToPosSpeed;
-		float distance = speed*Time.deltaTime;
+		float distance = FlyToPosSpeed*Time.deltaTime;
 		
 		Vector3 p = transform.position;
 		if(m_FlyOrientation==CannonBase.EShootOrientation.LEFT)
@@ -159,11 +158,10 @@ public class BricksBrickFlipper : BricksBrick {
 	
 	void UpdateRotation() {
 		
-		float speed = m_RotSpeed;
-		float rot_speed = speed*Time.deltaTime;
+		float rot_movement = m_RotSpeed*Time.deltaTime;
 		
 		float currRotY = transform.localRotation.eulerAngles.y;
-		float nextRoyY = currRotY + m_RotDir*rot_speed;
+		float nextRoyY = currRotY + m_RotDir*rot_movement;
 		nextRoyY = MyMath.ClampRot0To360(nextRoyY);
 		if(m_RotDir<0 && nextRoyY < m_WantedRotationDeg) {
 			nextRoyY = m_WantedRotationDeg;

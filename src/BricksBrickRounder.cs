@@ -66,8 +66,7 @@ public class BricksBrickRounder : BricksBrick {
 	
 	void UpdateFlyToCenter() {
 		
-		float speed = FlyToPosSpeed;
-		float distance = speed*Time.deltaTime;
+		float distance = FlyToPosSpeed*Time.deltaTime;
 		
 		Vector3 p = transform.position;
 		Vector3 v = TDLevelManager.m_Singleton.Board.Visualization.transform.position - p;
@@ -90,8 +89,8 @@ public class BricksBrickRounder : BricksBrick {
 	void UpdateRotateAtCenter() {
 		
 		float speed = 180 * 6;
-		float rot_speed = speed*Time.deltaTime;
-		transform.Rotate(0,rot_speed,0);
+		float rot_movement = speed*Time.deltaTime;
+		transform.Rotate(0,rot_movement,0);
 		
 		m_RotationTime += Time.deltaTime;
 
