@@ -140,7 +140,7 @@ public class Mach3MinigameStar : IClickableObject {
 		float star_z_bottom = transform.position.z;
 		float creation_z_bottom = Mach3MinigameStarsManager.m_Singleton.GetBoardSlotFallPos(m_StarPlace.x).z;
 		float diff = creation_z_bottom - star_z_bottom;
-		if (diff > 1.4f * 0.9f) {
+		if (diff > Mach3MinigameStarsManager.c_PointSize * 0.9f) {
 			return false;
 		}
 		return true;

@@ -184,7 +184,7 @@ public class Mach3MinigameStarsManager : MonoBehaviour {
 		
 		int collected_num = CollectAllStarsAroundStar(star, star.m_Tpe);
 		
-		int mana_val = (int)(m_MoneyIdx *(collected_num / 2 + (collected_num - 1) / 3));
+		int mana_val = m_MoneyIdx *(collected_num / 2 + (collected_num - 1) / 3);
 		
 		BricksManaCounter.m_Singleton.AddMana(mana_val);
 		
