@@ -40,10 +40,10 @@ public class MomCrystalInfoWindowLogic : MonoBehaviour, ConfirmationPopUpListner
 		m_Singleton = null;	
 	}
 	//===========================================================
-	public void SetLevel(int level_idx, MomCrystalHut hut)
+	public void SetLevel(int level_id, MomCrystalHut hut)
 	{
 		m_SelectedHut = hut;
-		m_DisplayedLevelId = level_idx;
+		m_DisplayedLevelId = level_id;
 
 		if (m_SettingsPanelShowSound)
 		{
