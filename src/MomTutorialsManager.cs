@@ -27,14 +27,14 @@ public class MomTutorialsManager : MonoBehaviour {
         Component[] tutorials = GetComponentsInChildren(typeof(MomTutorialBase));
 		for(int i = 0 ; i < tutorials.Length ; i++)
 		{
-			MomTutorialBase t = (MomTutorialBase)tutorials[i];
-			if(t.ShouldBeStarted())
+			MomTutorialBase tutorial = (MomTutorialBase)tutorials[i];
+			if(tutorial.ShouldBeStarted())
 			{
-				t.StartTutorial();
+				tutorial.StartTutorial();
 			}
 			else
 			{
-				t.DeactivateTutorial();
+				tutorial.DeactivateTutorial();
 				continue;
 			}
 		}
@@ -47,8 +47,8 @@ public class MomTutorialsManager : MonoBehaviour {
 		Component[] clickable_objects = m_ClickableObjectsToDisablePrefab.GetComponentsInChildren(typeof(IClickableObject));
 		for(int i = 0 ; i < clickable_objects.Length ; i++)		
 		{
-			IClickableObject obj = (IClickableObject)clickable_objects[i];
-			obj.SetClickable(false);
+			IClickableObject clickable = (IClickableObject)clickable_objects[i];
+			clickable.SetClickable(false);
 		}
 
 
@@ -58,8 +58,8 @@ public class MomTutorialsManager : MonoBehaviour {
 		Component[] clickable_objects = m_ClickableObjectsToDisablePrefab.GetComponentsInChildren(typeof(IClickableObject));
 		for(int i = 0 ; i < clickable_objects.Length ; i++)		
 		{
-			IClickableObject obj = (IClickableObject)clickable_objects[i];
-			obj.SetClickable(true);
+			IClickableObject clickable = (IClickableObject)clickable_objects[i];
+			clickable.SetClickable(true);
 		}
 	}
 
