@@ -49,9 +49,9 @@ public class TDClickManager : MonoBehaviour
 		else if (Input.GetMouseButton(0) && m_Touch != null)
 		{
 			m_Touch.position = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-			IClickableObject obj = GetObjectAt(m_Touch.position);
-			if (obj != null && !obj.m_ReactOnlyToClicks)
-				obj.HandleMouseDrag(m_Touch);
+			IClickableObject touched_object = GetObjectAt(m_Touch.position);
+			if (touched_object != null && !touched_object.m_ReactOnlyToClicks)
+				touched_object.HandleMouseDrag(m_Touch);
 		}
 		else if (Input.GetMouseButtonUp(0) && m_Touch != null)
 		{
@@ -66,10 +66,10 @@ public class TDClickManager : MonoBehaviour
 	// a click is a touch that starts and ends on the same object
 	private void ReportClick(CTouch touch)
 	{
-		IClickableObject obj = GetObjectAt(touch.position);
+		IClickableObject clicked_object = GetObjectAt(touch.position);
 		bool processed = false;
-		if (obj != null && obj == m_PressedObject)
-			processed = obj.HandleObjectClicked(touch);
+		if (clicked_object != null && clicked_object == m_PressedObject)
+			processed = clicked_object.HandleObjectClicked(touch);
 
 		if (!processed && m_UnprocessedListner != null)
 			m_UnprocessedListner.HandleObjectClicked(touch);
@@ -85,9 +85,9 @@ public class TDClickManager : MonoBehaviour
 		if (!Physics.Raycast(ray, out hit))
 			return null;
 
-		IClickableObject obj = (IClickableObject)hit.collider.GetComponent(typeof(IClickableObject));
-		if (obj == null || !obj.enabled || !obj.IsClickable())
+		IClickableObject clickable = (IClickableObject)hit.collider.GetComponent(typeof(IClickableObject));
+		if (clickable == null || !clickable.enabled || !clickable.IsClickable())
 			return null;
-		return obj;
+		return clickable;
 	}
 }
