@@ -41,11 +41,11 @@ public class MomLevelInfoWindowLogic : MonoBehaviour,ConfirmationPopUpListner
         m_Singleton = null;
     }
 
-    public void SetLevel(int level_idx, MoMHut hut)
+    public void SetLevel(int level_id, MoMHut hut)
     {
         m_SelectedHut = hut;
-        m_DisplayedLevelId = level_idx;
-        m_SelectedLevel = CampaignManager.GetPointer().GetLevelWithId(level_idx);
+        m_DisplayedLevelId = level_id;
+        m_SelectedLevel = CampaignManager.GetPointer().GetLevelWithId(level_id);
        if(m_SettingsPanelShowSound)
        {
            GameSoundManager.GetPointer().PlaySound2DOnce(m_SettingsPanelShowSound,1,false,false);

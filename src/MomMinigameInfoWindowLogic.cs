@@ -37,11 +37,11 @@ public class MomMinigameInfoWindowLogic : MonoBehaviour,ConfirmationPopUpListner
         m_Singleton = null;
     }
 
-    public void SetLevel(int level_idx, MomMinigameHut hut, int speed_up_price)
+    public void SetLevel(int level_id, MomMinigameHut hut, int speed_up_price)
     {
         m_SpeedUpCrystalPrice = speed_up_price;
         m_SelectedHut = hut;
-        m_DisplayedLevelId = level_idx;
+        m_DisplayedLevelId = level_id;
 
         if (m_SettingsPanelShowSound)
         {
