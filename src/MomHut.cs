@@ -174,15 +174,15 @@ public class MoMHut : MomHutBase
 		}
 	}
 	//===========================================================
-	private void SetButtonState(UIButton button, bool enabled)
+	private void SetButtonState(UIButton button, bool is_enabled)
 	{
 		button.Start();
 		if(button.renderer != null)
 		{
-			button.renderer.enabled = enabled;
+			button.renderer.enabled = is_enabled;
 		}
-		button.controlIsEnabled = enabled;
-		button.collider.enabled = enabled;
+		button.controlIsEnabled = is_enabled;
+		button.collider.enabled = is_enabled;
 	}
 	//===========================================================
 	public void DisableEmblemBlinksAndShowRunes()
