@@ -169,10 +169,10 @@ public class ShopWindow : MonoBehaviour , GameStoreListner {
 	}
 	void ShowPurcheseSuccessMessage()
 	{
-		string print = LocalizationSystem.m_Singleton.GetLocalizedString("purchease_successful_id");
+		string message = LocalizationSystem.m_Singleton.GetLocalizedString("purchease_successful_id");
 		
 		m_ErrorMessage.renderer.enabled = true;
-		m_ErrorMessage.Text = print;
+		m_ErrorMessage.Text = message;
 		m_ErrorMessage.Color = m_SuccessPurcheaseColor;
 	}
 	public void HideErrorMessage()
