@@ -48,7 +48,7 @@ namespace UnityEngine
 				if (go.transform.m_Parent == null && !go.m_DontDestroyOnLoad) DestroyNow(go);
 			Application.s_LoadedLevelName = name;
 			Action builder;
-			if (Application.s_Scenes.TryGetValue(name, out builder)) Run(builder);
+			if (Application.s_Scenes.TryGetValue(name, out builder)) RunCatching(builder);
 			else Debug.LogError("Scene '" + name + "' is not registered");
 		}
 
@@ -164,11 +164,11 @@ namespace UnityEngine
 			for (int i = 0; i < args.Length; i++) types[i] = args[i] is Collider ? typeof(Collider) : args[i].GetType();
 			MethodInfo m = FindMethod(mb.GetType(), name, types);
 			if (m == null) return false;
-			Run(() => m.Invoke(mb, args));
+			RunCatching(() => m.Invoke(mb, args));
 			return true;
 		}
 
-		static void Run(Action a)
+		static void RunCatching(Action a)
 		{
 			try { a(); }
 			catch (Exception e)
