@@ -79,12 +79,12 @@ public static class MapScenesAnims
 	}
 
 	// points at a hut once the room's animations have ended, once
-	static RoomClickHUTTutorial HutTutorial(MomTutorialsManager tutorials, string name, Transform hut, int level_id, GameSaveManager.ESavedIntsTypes flag, string text_id)
+	static RoomClickHUTTutorial HutTutorial(MomTutorialsManager tutorials, string name, Transform hut, int level_id, GameSaveManager.ESavedIntsTypes displayed_save_int, string text_id)
 	{
 		RoomClickHUTTutorial t = Build.Obj(name, tutorials.transform).AddComponent<RoomClickHUTTutorial>();
 		t.m_TransformToClick = hut;
 		t.m_LevelId = level_id;
-		t.m_IntToSaveToSet = flag;
+		t.m_IntToSaveToSet = displayed_save_int;
 		t.m_TutorialTextId = text_id;
 		t.m_Delay = 1f;
 		t.m_ShowOnlyWhenAnimsFinished = true;
