@@ -35,9 +35,8 @@ public static class LevelScene
 		}).GetComponent<CannonBase>();
 		s_CannonsPrefab = Build.Prefab("Cannons", go => go.AddComponent<CannonsManager>().m_CannonPrefab = cannon).GetComponent<CannonsManager>();
 
-		foreach (int id in c_LevelIds)
+		foreach (int level_id in c_LevelIds)
 		{
-			int level_id = id;
 			Application.RegisterScene("Level" + level_id, () => BuildLevel(level_id));
 		}
 	}
