@@ -86,7 +86,6 @@ namespace UnityEngine
 				s_Down = true;
 			}
 		}
-		internal static bool Idle { get { return !s_Pressed && !s_Up && s_Queue.Count == 0; } }
 		internal static void Reset() { s_Queue.Clear(); s_Pressed = s_Down = s_Up = false; }
 	}
 
