@@ -165,17 +165,15 @@ public class CannonBase : IClickableObject
 
   public void RemoveLastSimulationBrick()
   {
-    int id = m_SimulationBricks.Count - 1;
-    m_SimulationBricks.RemoveAt(id);
+    m_SimulationBricks.RemoveAt(m_SimulationBricks.Count - 1);
   }
 
   public void AddUniversalBrickToFront(BricksBrick.EBrickTypes tpe)
   {
-    float pos_x = transform.position.x;
-    float pos_z = transform.position.y;
+    float pos_y = transform.position.y;
     BricksBrick new_brick = CreateBrick(tpe);
     Vector3 slot_pos = TDLevelManager.m_Singleton.Board.SpecialSlotsManager.GetSlotVisPos(m_Bricks.Count);
-    slot_pos.y = pos_z + 1f + 0.1f * (float)m_Bricks.Count;
+    slot_pos.y = pos_y + 1f + 0.1f * m_Bricks.Count;
     new_brick.transform.position = slot_pos;
     m_Bricks.Insert(0, new_brick);
     new_brick.OnAddedToCannon(m_ShootOrient, this);
@@ -207,16 +205,15 @@ public class CannonBase : IClickableObject
 
   private void AddSimulationBricksUniversal()
   {
-    float pos_x = transform.position.x;
-    float pos_z = transform.position.y;
+    float pos_y = transform.position.y;
     int slot_id = 0;
     for (int i = m_SimulationBricks.Count - 1; i >= 0; i--)
     {
       BricksBrick new_brick = CreateBrick(m_SimulationBricks[i].tpe);
       Vector3 slot_pos = TDLevelManager.m_Singleton.Board.SpecialSlotsManager.GetSlotVisPos(slot_id);
-      slot_pos.y = pos_z + 1f;
+      slot_pos.y = pos_y + 1f;
       new_brick.transform.position = slot_pos;
-      pos_z += 0.1f;
+      pos_y += 0.1f;
       m_Bricks.Add(new_brick);
       new_brick.OnAddedToCannon(m_ShootOrient, this);
       TDLevelManager.m_Singleton.Board.SpecialSlotsManager.OnBrickAddedToSlot(slot_id, new_brick);
@@ -437,15 +434,15 @@ public class CannonBase : IClickableObject
     float single_offset = 0f;
     if (m_ShootOrient == EShootOrientation.BOTTOM)
     {
-      single_offset = (0.6f + (float)brick_idx * 0.6f);
+      single_offset = (m_BrickVertStartDist + brick_idx * m_BrickVertDist);
     }
     else if (m_ShootOrient == EShootOrientation.TOP)
     {
-      single_offset = (0.6f + (float)brick_idx * 0.72f);
+      single_offset = (m_BrickVertStartDist + brick_idx * 0.72f);
     }
     else
     {
-      single_offset = (0.6f + (float)brick_idx * m_BrickHorDist);
+      single_offset = (m_BrickHorStartDist + brick_idx * m_BrickHorDist);
     }
     Vector3 brickPos = transform.position + (transform.forward * -single_offset);
     if (m_ShootOrient == EShootOrientation.TOP || m_ShootOrient == EShootOrientation.BOTTOM || m_ShootOrient == EShootOrientation.LEFT || m_ShootOrient == EShootOrientation.RIGHT)
@@ -582,8 +579,8 @@ public class CannonBase : IClickableObject
 
   private bool CanWizzardChangeThisSlot(int x, int z)
   {
-    CannonBase to_check_brick = TDLevelManager.m_Singleton.CannonManager.GetCannon(EShootOrientation.UNIVERSAL, 0);
-    if (!to_check_brick.HasWizarFurry())
+    CannonBase universal_cannon = TDLevelManager.m_Singleton.CannonManager.GetCannon(EShootOrientation.UNIVERSAL, 0);
+    if (!universal_cannon.HasWizarFurry())
     {
       return false;
     }
@@ -716,70 +713,70 @@ public class CannonBase : IClickableObject
     else if (m_ShootOrient == EShootOrientation.RIGHT)
     {
       shoot_pos.z = m_ShootLine;
-      int shoot_dest2 = -1;
+      int shoot_dest = -1;
       for (int j = 0; j < TDLevelManager.m_Singleton.Board.GetBoardWidth(); j++)
       {
         if (TDLevelManager.m_Singleton.Board.IsFieldFree(j, m_ShootLine))
         {
-          shoot_dest2 = j;
+          shoot_dest = j;
         }
         else
         {
           break;
         }
       }
-      if (shoot_dest2 == -1)
+      if (shoot_dest == -1)
       {
         shoot_pos.x = 0;
         return false;
       }
-      shoot_pos.x = shoot_dest2;
+      shoot_pos.x = shoot_dest;
       return true;
     }
     else if (m_ShootOrient == EShootOrientation.TOP)
     {
       shoot_pos.x = m_ShootLine;
-      int shoot_dest3 = -1;
+      int shoot_dest = -1;
       for (int k = 0; k < TDLevelManager.m_Singleton.Board.GetBoardHeight(); k++)
       {
         if (TDLevelManager.m_Singleton.Board.IsFieldFree(m_ShootLine, k))
         {
-          shoot_dest3 = k;
+          shoot_dest = k;
         }
         else
         {
           break;
         }
       }
-      if (shoot_dest3 == -1)
+      if (shoot_dest == -1)
       {
         shoot_pos.z = 0;
         return false;
       }
-      shoot_pos.z = shoot_dest3;
+      shoot_pos.z = shoot_dest;
       return true;
     }
     else if (m_ShootOrient == EShootOrientation.BOTTOM)
     {
       shoot_pos.x = m_ShootLine;
-      int shoot_dest4 = -1;
+      int shoot_dest = -1;
       for (int l = TDLevelManager.m_Singleton.Board.GetBoardHeight() - 1; l >= 0; l--)
       {
         if (TDLevelManager.m_Singleton.Board.IsFieldFree(m_ShootLine, l))
         {
-          shoot_dest4 = l;
+          shoot_dest = l;
         }
         else
         {
           break;
         }
       }
-      if (shoot_dest4 == -1)
+      if (shoot_dest == -1)
       {
         shoot_pos.z = TDLevelManager.m_Singleton.Board.GetBoardHeight() - 1;
         return false;
       }
-      shoot_pos.z = shoot_dest4;
+      shoot_pos.z = shoot_dest;
       return true;
     }
     return false;
