@@ -224,8 +224,8 @@ public class BricksTimer : MonoBehaviour
 	{
 		int seconds_int = (int)m_TimeLeft;
 
-		int minutes = (int)(seconds_int/60);
-		int seconds = (int)(seconds_int%60);
+		int minutes = seconds_int/60;
+		int seconds = seconds_int%60;
 		string minutes_string = minutes.ToString();
 		string seconds_string = GetNumberIn2DigitsForm(seconds);
 		m_TextSprite.Text = minutes_string+":"+seconds_string;
