@@ -23,7 +23,7 @@ public class CatchStarLaneManager : MonoBehaviour
     public Transform m_QuadrupleLaneMiddleBottom;
     public Transform m_QuadrupleLaneBottom;
 
-    private CatchStarStar[] m_LaneStars = new CatchStarStar[3];
+    private CatchStarStar[] m_LaneStars = new CatchStarStar[c_MaxLanes];
 
     public static CatchStarLaneManager m_Singleton = null;
 
@@ -99,22 +99,22 @@ public class CatchStarLaneManager : MonoBehaviour
         m_LaneStars[lane_idx] = star;
     }
 
-    private List<int> m_HelperList = new List<int>(10);
+    private List<int> m_FreeLaneIdxs = new List<int>(10);
     public int GetRandomFreeLaneIdx()
     {
-        m_HelperList.Clear();
+        m_FreeLaneIdxs.Clear();
         for (int i = 0; i < m_NumLanes; i++)
         {
             if (m_LaneStars[i] == null)
-                m_HelperList.Add(i);
+                m_FreeLaneIdxs.Add(i);
         }
 
-        if (m_HelperList.Count == 0)
+        if (m_FreeLaneIdxs.Count == 0)
         {
             Debug.LogError("No more free lanes");
             return 0;
         }
 
-        return m_HelperList[Random.Range(0, m_HelperList.Count)];
+        return m_FreeLaneIdxs[Random.Range(0, m_FreeLaneIdxs.Count)];
     }   
 }
