@@ -15,8 +15,8 @@ public class BricksParamsLoader : BricksBoardSaverLoader_base
         BricksLevelGenerator_params gen_params = TDLevelManager.m_Singleton.m_GeneratorParams;
 
         // check file 
-        int tmp = 1;
-        if (!GetSingleParamAsInt(c_ParamsFilePrefix, ref tmp) )
+        int file_version = 1;
+        if (!GetSingleParamAsInt(c_ParamsFilePrefix, ref file_version) )
         {
             return;
         }
