@@ -1001,17 +1001,17 @@ public class CannonBase : IClickableObject
 
   private void SetColliderScaleFactorRightOnly(float scale_factor)
   {
-    float true_scale_factor = m_OriginalHullSize.x * scale_factor;
-    m_BoxCollider.size = new Vector3(true_scale_factor, m_OriginalHullSize.y, m_OriginalHullSize.z);
-    float to_move_x = (true_scale_factor - m_OriginalHullSize.x) * 0.5f;
+    float scaled_size_x = m_OriginalHullSize.x * scale_factor;
+    m_BoxCollider.size = new Vector3(scaled_size_x, m_OriginalHullSize.y, m_OriginalHullSize.z);
+    float to_move_x = (scaled_size_x - m_OriginalHullSize.x) * 0.5f;
     m_BoxCollider.center = new Vector3(m_OriginalHullCenterPos.x + to_move_x, m_OriginalHullCenterPos.y, m_OriginalHullCenterPos.z);
   }
 
   private void SetColliderScaleFactorLeftOnly(float scale_factor)
   {
-    float true_scale_factor = m_OriginalHullSize.x * scale_factor;
-    m_BoxCollider.size = new Vector3(true_scale_factor, m_OriginalHullSize.y, m_OriginalHullSize.z);
-    float to_move_x = (true_scale_factor - m_OriginalHullSize.x) * 0.5f;
+    float scaled_size_x = m_OriginalHullSize.x * scale_factor;
+    m_BoxCollider.size = new Vector3(scaled_size_x, m_OriginalHullSize.y, m_OriginalHullSize.z);
+    float to_move_x = (scaled_size_x - m_OriginalHullSize.x) * 0.5f;
     m_BoxCollider.center = new Vector3(m_OriginalHullCenterPos.x - to_move_x, m_OriginalHullCenterPos.y, m_OriginalHullCenterPos.z);
   }
 
