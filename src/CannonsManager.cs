@@ -216,9 +216,9 @@ public class CannonsManager : MonoBehaviour
         return m_Cannons[(int)orient][idx];
     }
 
-    public CannonBase GetCannonX(int x_idx, bool direction_top)
+    public CannonBase GetCannonX(int x_idx, bool direction_right)
     {
-        if (direction_top)
+        if (direction_right)
             return m_Cannons[1][x_idx];
         else
             return m_Cannons[0][x_idx];
